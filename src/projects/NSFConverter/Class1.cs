@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using Aspose.Email.Mapi;
 using System.Windows.Forms;
 using MetroFramework;
-using MetroFramework.Forms;
-using SevenZip;
 using Aspose.Email;
 using System.Diagnostics.Eventing.Reader;
 using System.Runtime.CompilerServices;

@@ -1,6 +1,5 @@
 using Aspose.Email.Clients.Imap;
 using Aspose.Email.Mapi;
-using Aspose.Email.Storage.Pst;
 using BrightIdeasSoftware;
 using System;
 using System.Collections.Generic;
@@ -29,7 +28,7 @@ namespace TorbeTo.projects.NSFConverter
         int nHeightEllipse // height of ellipse
         );
         public string SoftwareAs { get; set; }
-        public vsoftware_comman_api.Product pd { get; set; }
+        public TorbeTo.Product pd { get; set; }
         public List<clsFolderList> FolderList { get; set; }
         private bool cancel_process = false;
         public ImapClient imapclientservices { get; set; }
@@ -43,11 +42,8 @@ namespace TorbeTo.projects.NSFConverter
         public List<NSSMTPCN> nscnList { get; set; }
         public SQLData sqldata { get; set; }
         ImapFolderInfoCollection folderInfoColl;
-        PersonalStorage personalStorage = null;
-        PersonalStorage pst = null;
 
         ImapFolderInfo CurrentFolder;
-        FolderInfo currentFolder;
         List<TreeNode> ListTreeNode = new List<TreeNode>();
 
 
@@ -498,6 +494,7 @@ namespace TorbeTo.projects.NSFConverter
                                         notesMailItems.FolderName = fl.FullPath;
                                         notesMailItems.translate_cn_smtp = translate_cn_smtp;
                                         notesMailItems.nscnList = nscnList;
+                                        notesMailItems.importtoGmail = true;
 
                                         string parentfolderpath = fl.FullPath;
                                         // The database's file path is stripped from the folder

@@ -38,7 +38,7 @@ namespace TorbeTo.projects.NSFConverter
         #region  " classes/constructors/components/declare variables"
         public ixrenix_comman_api.AccessParameters _access_paramiter { get; set; }
         public string SoftwareAs { get; set; }
-        public ixrenix_comman_api.Product pd { get; set; }
+        public TorbeTo.Product pd { get; set; }
 
         public List<clsFolderList> FolderList { get; set; }
         public string defaultusername { get; set; }
