@@ -19,7 +19,6 @@ using System.Windows.Forms;
 namespace TorbeTo.projects.NSFConverter
 {
     using Aspose.Email.Mapi;
-    using Aspose.Email.Storage.Pst;
     using Microsoft.Exchange.WebServices.Data;
     using System;
     using System.Collections.Generic;
@@ -59,8 +58,6 @@ namespace TorbeTo.projects.NSFConverter
         #region  "Spirce Classes"
         private ixrenix_comman_api.EWS_Mapping szFrmMapping;
         public Microsoft.Exchange.WebServices.Data.ExchangeService exservices { get; set; }
-        private PersonalStorage personalStorage;
-        private Aspose.Email.Storage.Pst.PersonalStorage pst;
         private Microsoft.Exchange.WebServices.Data.Folder CurrentFolder = null;
         private Domino.NotesSession currentNotesSession;
         private NotesMailItems notesMailItems;
