@@ -15,10 +15,10 @@ namespace TorbeTo
     /// </summary>
     public class MainForm : Form, SubformCallback
     {
-        private readonly List<sourceFileList> sourceFileListData = new List<sourceFileList>();
-        private readonly TreeView treeView = new TreeView { Dock = DockStyle.Fill, CheckBoxes = true };
-        private readonly SQLData sqldata = new SQLData();
-        private readonly string tempPath = Path.Combine(Path.GetTempPath(), "NSFConverter");
+        internal readonly List<sourceFileList> sourceFileListData = new List<sourceFileList>();
+        internal readonly TreeView treeView = new TreeView { Dock = DockStyle.Fill, CheckBoxes = true };
+        internal readonly SQLData sqldata = new SQLData();
+        internal readonly string tempPath = Path.Combine(Path.GetTempPath(), "NSFConverter");
         private readonly Product pd = new Product();
         private AccessParameters _access_paramiter = new AccessParameters();
 

@@ -76,7 +76,8 @@ namespace TorbeTo.projects.NSFConverter
             InitializeComponent();
             // The rounded region is made once from the panel's size at construction, with 4 by 4
             // pixel corner ellipses. A later resize does not update it.
-            panelDesktop.Region = System.Drawing.Region.FromHrgn(CreateRoundRectRgn(0, 0, panelDesktop.Width, panelDesktop.Height, 4,4));
+            try { panelDesktop.Region = System.Drawing.Region.FromHrgn(CreateRoundRectRgn(0, 0, panelDesktop.Width, panelDesktop.Height, 4,4)); }
+            catch (EntryPointNotFoundException) { } // Mono's libgdiplus lacks it: square corners there
 
         }
         private void MigrateToOffice365_Load(System.Object sender, System.EventArgs e)
