@@ -77,7 +77,7 @@ namespace Microsoft.Exchange.WebServices.Data
             else if (v is DateTime d) e.Value = d.ToString("o");
             else if (v is IDictionary dict) foreach (DictionaryEntry x in dict) { if (x.Value != null) e.Add(ToXml(x.Key.ToString(), x.Value)); }
             else if (v is IEnumerable list) foreach (object x in list) { if (x != null) e.Add(ToXml("Value", x)); }
-            else foreach (PropertyInfo p in v.GetType().GetProperties().Where(p => p.GetIndexParameters().Length == 0 && p.Name != "MimeContent"))
+            else foreach (PropertyInfo p in v.GetType().GetProperties().Where(p => p.GetIndexParameters().Length == 0 && p.Name != "MimeContent").OrderBy(p => p.DeclaringType != typeof(Item)))
                 {
                     object x = p.GetValue(v);
                     if (x != null && !(x is ICollection c && c.Count == 0)) e.Add(ToXml(p.Name, x));

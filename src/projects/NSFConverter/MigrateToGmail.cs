@@ -324,7 +324,7 @@ namespace TorbeTo.projects.NSFConverter
                 {
                     if (!string.IsNullOrEmpty(path))
                     {
-                        sourcePath = Path.Combine(sourcePath, path);
+                        sourcePath = sourcePath + @"\" + path;
                     }
                 }
             }

@@ -77,7 +77,7 @@ namespace TorbeTo.projects.NSFConverter
             // The rounded region is made once from the panel's size at construction, with 4 by 4
             // pixel corner ellipses. A later resize does not update it.
             try { panelDesktop.Region = System.Drawing.Region.FromHrgn(CreateRoundRectRgn(0, 0, panelDesktop.Width, panelDesktop.Height, 4,4)); }
-            catch (EntryPointNotFoundException) { } // Mono's libgdiplus lacks it: square corners there
+            catch (TypeLoadException) { } // Mono: no Gdi32 / no CreateRoundRectRgn in libgdiplus, so square corners
 
         }
         private void MigrateToOffice365_Load(System.Object sender, System.EventArgs e)

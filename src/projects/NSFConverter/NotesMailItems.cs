@@ -2498,7 +2498,8 @@ namespace TorbeTo.projects.NSFConverter
                 msg.DeliveryTime = newmessage.Date;
                 msg.ClientSubmitTime = newmessage.Date;
             }
-            return msg;
+            // No entry (GetNthEntry counts from 1) gives no message rather than a blank one.
+            return viewEntry != null ? msg : null;
         }
 
         /// <summary>
