@@ -35,5 +35,27 @@ namespace NSFConverter.Tests
             Assert.Equal("ann.nsf", Assert.Single(main.sourceFileListData).FileName);
             main.Close();
         }
+
+        [Theory]
+        [InlineData(0, "IMAPLogin")]
+        [InlineData(1, "EWS_Office365Login")]
+        public void ExportListsBothDestinationsAndOpensTheChosenLogin(int choice, string login)
+        {
+            var main = new MainForm();
+            main.Show();
+            string[] options = null;
+            var dialogs = Ui.Dialogs(main.ExportDataWindow, f =>
+            {
+                if (f.Text != "Export to") { f.Close(); return; }
+                var list = f.Controls.OfType<System.Windows.Forms.ListBox>().Single();
+                options = list.Items.Cast<TorbeTo.projects.NSFConverter.ExportDataOption>().Select(o => o.ExportDesc).ToArray();
+                list.SelectedIndex = choice;
+                f.Controls.OfType<System.Windows.Forms.Button>().Single().PerformClick();
+            });
+            Assert.Equal(new[] { "Gmail / IMAP account", "Office 365 / Exchange mailbox" }, options);
+            Assert.Equal(2, dialogs.Count);
+            Assert.Contains(login, dialogs[1]);
+            main.Close();
+        }
     }
 }

@@ -29,8 +29,8 @@ namespace NSFConverter.Tests
             Assert(done(), "timed out");
         }
 
-        /// <summary>Runs the action; each modal window it opens is closed and its title and texts kept.</summary>
-        public static List<string> Dialogs(Action action)
+        /// <summary>Runs the action; each modal window it opens is answered (closed by default) and its title and texts kept.</summary>
+        public static List<string> Dialogs(Action action, Action<Form> answer = null)
         {
             var seen = new List<string>();
             var known = new HashSet<Form>(Application.OpenForms.Cast<Form>());
@@ -39,8 +39,8 @@ namespace NSFConverter.Tests
             {
                 foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => !known.Contains(f) && f.Modal).ToList())
                 {
-                    seen.Add(f.Text + "|" + string.Join("|", f.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic).Where(x => x.FieldType == typeof(string)).Select(x => x.GetValue(f))));
-                    f.Close();
+                    seen.Add(f.GetType().Name + "|" + f.Text + "|" + string.Join("|", f.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic).Where(x => x.FieldType == typeof(string)).Select(x => x.GetValue(f))));
+                    (answer ?? (x => x.Close()))(f);
                 }
             };
             timer.Start();
