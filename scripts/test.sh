@@ -2,7 +2,7 @@
 # Builds everything and runs all tests, with their own %APPDATA% / %LOCALAPPDATA% and mail store.
 set -e
 cd "$(dirname "$0")/.."
-work=$(mktemp -d)
+work=$(mktemp -d) && chmod 755 "$work"
 export APPDATA=$work/Roaming LOCALAPPDATA=$work/Local IMAP_DIR=$work/imap
 . scripts/env.sh
 dotnet build NSFConverter.slnx

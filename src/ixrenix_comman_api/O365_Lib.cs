@@ -83,16 +83,9 @@ namespace ixrenix_comman_api
 
         private static DateTime? Date(DateTime d) => d > DateTime.MinValue ? d : (DateTime?)null;
 
-        /// <summary>
-        /// The message goes in as its MIME content (headers, bodies, attachments). A message with
-        /// nothing filled in (what the converter returns for a missing view entry) is skipped.
-        /// </summary>
+        /// <summary>The message goes in as its MIME content (headers, bodies, attachments).</summary>
         public string ImportMailItems(FolderId folderId, MapiMessage message)
         {
-            if (message.Subject == null && message.SenderEmailAddress == null && message.DeliveryTime == default(DateTime) && message.Attachments.Count == 0)
-            {
-                return "";
-            }
             string temp = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".eml");
             try
             {

@@ -7,7 +7,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Text;
 
 namespace Microsoft.Exchange.WebServices.Data
 {
@@ -72,7 +71,7 @@ namespace Microsoft.Exchange.WebServices.Data
             FolderId p = parentFolderId.Resolve(this);
             var r = new FindFoldersResults();
             foreach (string d in Directory.GetDirectories(Store.Dir(p.Mailbox, p.Path)).OrderBy(x => x).Take(view.PageSize))
-                r.Folders.Add(new Folder(this) { Id = new FolderId(p.Mailbox, p.Path + "\\" + Store.Unesc(Path.GetFileName(d))) });
+                r.Folders.Add(new Folder(this) { Id = p.Child(Store.Unesc(Path.GetFileName(d))) });
             return r;
         }
 
@@ -106,7 +105,6 @@ namespace Microsoft.Exchange.WebServices.Data
     {
         readonly List<NameResolution> list = new List<NameResolution>();
         internal void Add(NameResolution n) => list.Add(n);
-        public int Count => list.Count;
         public IEnumerator<NameResolution> GetEnumerator() => list.GetEnumerator();
         IEnumerator IEnumerable.GetEnumerator() => list.GetEnumerator();
     }

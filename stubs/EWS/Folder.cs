@@ -24,6 +24,7 @@ namespace Microsoft.Exchange.WebServices.Data
         public override string ToString() => UniqueId ?? wellKnown.ToString();
         internal FolderId Resolve(ExchangeService s) => Mailbox != null ? this : new FolderId(s.MailboxFor(owner), Store.WellKnownPath(wellKnown.Value));
         internal bool IsWellKnown => wellKnown != null;
+        internal FolderId Child(string name) => new FolderId(Mailbox, Path == "" ? name : Path + "\\" + name);
     }
 
     public class FolderView
@@ -68,7 +69,7 @@ namespace Microsoft.Exchange.WebServices.Data
             string d = System.IO.Path.Combine(Store.Dir(p.Mailbox, p.Path), Store.Esc(name));
             if (Directory.Exists(d)) throw new InvalidOperationException("A folder with the specified name already exists.");
             Directory.CreateDirectory(d);
-            Id = new FolderId(p.Mailbox, p.Path + "\\" + name);
+            Id = p.Child(name);
             name = null;
         }
     }
