@@ -14,7 +14,9 @@ using System.Net.Http;
 using System.Net.Mail;
 using System.Net.Security;
 using System.Security;
+using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
+using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 namespace TorbeTo
@@ -374,8 +376,8 @@ namespace TorbeTo
                             }
                             if (text.Contains(StringLiterals.Get(6654)))
                             {
-                                guna2TextBox2.Text = text.Replace(StringLiterals.Get(6674), "").Trim();
-                                guna2TextBox6.Text = text.Replace(StringLiterals.Get(6674), "").Trim();
+                                guna2TextBox2.Text = Encoding.UTF8.GetString(ProtectedData.Unprotect(Convert.FromBase64String(text.Replace(StringLiterals.Get(6674), "").Trim()), null, DataProtectionScope.CurrentUser));
+                                guna2TextBox6.Text = guna2TextBox2.Text;
                             }
                             if (text.Contains(StringLiterals.Get(6698)))
                             {
@@ -462,7 +464,7 @@ namespace TorbeTo
                         {
                             string text = "";
                             text = text + StringLiterals.Get(6636) + username + Environment.NewLine;
-                            text = text + StringLiterals.Get(6674) + password + Environment.NewLine;
+                            text = text + StringLiterals.Get(6674) + Convert.ToBase64String(ProtectedData.Protect(Encoding.UTF8.GetBytes(password), null, DataProtectionScope.CurrentUser)) + Environment.NewLine;
                             File.WriteAllText(settingsfile, text);
                         }
                         catch
@@ -492,7 +494,7 @@ namespace TorbeTo
                         {
                             string text2 = "";
                             text2 = text2 + StringLiterals.Get(6636) + username + Environment.NewLine;
-                            text2 = text2 + StringLiterals.Get(6674) + password + Environment.NewLine;
+                            text2 = text2 + StringLiterals.Get(6674) + Convert.ToBase64String(ProtectedData.Protect(Encoding.UTF8.GetBytes(password), null, DataProtectionScope.CurrentUser)) + Environment.NewLine;
                             text2 = text2 + StringLiterals.Get(6714) + domain_name + Environment.NewLine;
                             File.WriteAllText(settingsfile, text2);
                         }
@@ -1294,7 +1296,7 @@ namespace TorbeTo
                         {
                             string text = "";
                             text = text + StringLiterals.Get(6636) + authResult.Account.Username + Environment.NewLine;
-                            text = text + StringLiterals.Get(6674) + modernpassword + Environment.NewLine;
+                            text = text + StringLiterals.Get(6674) + Convert.ToBase64String(ProtectedData.Protect(Encoding.UTF8.GetBytes(modernpassword), null, DataProtectionScope.CurrentUser)) + Environment.NewLine;
                             text = text + StringLiterals.Get(6754) + ClientID + Environment.NewLine;
                             text = text + StringLiterals.Get(6798) + TenantID + Environment.NewLine;
                             File.WriteAllText(settingsfile, text);
@@ -1336,7 +1338,7 @@ namespace TorbeTo
                         {
                             string text = "";
                             text = text + StringLiterals.Get(6636) + authResult.Account.Username + Environment.NewLine;
-                            text = text + StringLiterals.Get(6674) + modernpassword + Environment.NewLine;
+                            text = text + StringLiterals.Get(6674) + Convert.ToBase64String(ProtectedData.Protect(Encoding.UTF8.GetBytes(modernpassword), null, DataProtectionScope.CurrentUser)) + Environment.NewLine;
                             text = text + StringLiterals.Get(6754) + ClientID + Environment.NewLine;
                             text = text + StringLiterals.Get(6798) + TenantID + Environment.NewLine;
                             File.WriteAllText(settingsfile, text);
