@@ -59,6 +59,27 @@ namespace NSFConverter.Tests
         }
 
         [Fact]
+        public void MfaMigrationWithoutAServiceRunsToItsEndWhenTheTokenCallFails()
+        {
+            Environment.SetEnvironmentVariable("EWS_STORE_DIR", Path.Combine(Path.GetTempPath(), "ews" + Guid.NewGuid().ToString("N")));
+            var main = new MainForm();
+            main.OpenNSFFile(Ui.Sample("ann.nsf"));
+            var form = new MigrateToOffice365
+            {
+                SoftwareAs = "Demo", sourceFileListData = main.sourceFileListData, treeView = main.treeView, MailBoxList = new[] { "admin@example.com" }.ToList(), defaultusername = "admin@example.com",
+                _access_paramiter = new ixrenix_comman_api.AccessParameters { _login_type = "MFA" }, tempPath = main.tempPath, sqldata = main.sqldata, nscnList = main.sqldata.GetSTMPCNList(),
+            };
+            form.Show();
+            var shown = Ui.Dialogs(() =>
+            {
+                Ui.Get<Button>(form, "buttonMigration").PerformClick();
+                Ui.Pump(() => Ui.Get<Button>(form, "buttonMigration").Text == "Completed", 30);
+            });
+            Assert.Contains(shown, d => d.Contains("Error acquiring access token"));
+            form.Close();
+        }
+
+        [Fact]
         public void LoginChecksItsFieldsAndCannotReachTheHiddenServer()
         {
             var login = new EWS_Office365Login();

@@ -564,8 +564,8 @@ namespace TorbeTo.projects.NSFConverter
 
                             try
                             {
-                                // ews_refresh is cleared only after the token calls return without
-                                // throwing. LoadData polls this flag before it starts.
+                                // ews_refresh is cleared once the token calls end, whether or not
+                                // they throw. LoadData polls this flag before it starts.
                                 ews_refresh = true;
                                 PublicClientApplicationOptions PublicClientApplicationOptions = new PublicClientApplicationOptions();
                                 PublicClientApplicationOptions.ClientId = _access_paramiter.ClientId;
@@ -590,11 +590,14 @@ namespace TorbeTo.projects.NSFConverter
 
 
                                 var accounts = PublicClientApplication.GetAccountsAsync().Result;
-                                ews_refresh = false;
                             }
                             catch (MsalException msalex)
                             {
                                 System.Windows.Forms.MessageBox.Show("Error acquiring access token: " + msalex.Message, "Error", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
+                            }
+                            finally
+                            {
+                                ews_refresh = false;
                             }
 
                             try
