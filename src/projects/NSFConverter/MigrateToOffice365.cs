@@ -1161,13 +1161,13 @@ namespace TorbeTo.projects.NSFConverter
                                                                                     // a count of successful uploads.
                                                                                     this.tempLog.saved_message_count = b;
 
-                                                                                    // The retry loop ends unless the result text
-                                                                                    // contains both "error" and the server-busy phrase.
+                                                                                    // The retry loop ends on cancel, and unless the result
+                                                                                    // text contains both "error" and the server-busy phrase.
                                                                                     // An empty result, such as a skipped item, always
                                                                                     // ends it. While both appear, the upload is repeated
                                                                                     // with a 10 second pause and the attempt count is
                                                                                     // shown in the status bar.
-                                                                                    if (!results.ToLower().Contains("error") || !results.ToLower().Contains("the server cannot service this request right now"))
+                                                                                    if (cancel_process || !results.ToLower().Contains("error") || !results.ToLower().Contains("the server cannot service this request right now"))
                                                                                     {
                                                                                         break;
                                                                                     }
