@@ -1381,7 +1381,7 @@ namespace TorbeTo
                 if (MailBoxList.Count <= 1)
                 {
                     usertype = StringLiterals.Get(7810);
-                    MailBoxList.Add(guna2TextBox1.Text);
+                    MailBoxList.Add(username);
                 }
                 else
                 {
@@ -1422,7 +1422,7 @@ namespace TorbeTo
             if (MailBoxList.Count <= 1)
             {
                 usertype = StringLiterals.Get(7810);
-                MailBoxList.Add(guna2TextBox1.Text);
+                MailBoxList.Add(username);
             }
             else
             {
