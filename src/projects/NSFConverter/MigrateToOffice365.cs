@@ -1252,7 +1252,7 @@ namespace TorbeTo.projects.NSFConverter
                             buttonMigration.Enabled = true;
                             progressBar1.Value = 0;
                             buttonMigration.Text = "Completed";
-                            toolStripStatusL1.Text = "Saving process has been completed successfully";
+                            toolStripStatusL1.Text = cancel_process ? "Saving process has been cancelled" : "Saving process has been completed successfully";
                         }));
                     }
                     else
@@ -1260,7 +1260,7 @@ namespace TorbeTo.projects.NSFConverter
                         buttonMigration.Enabled = true;
                         progressBar1.Value = 0;
                         buttonMigration.Text = "Completed";
-                        toolStripStatusL1.Text = "Saving process has been completed successfully";
+                        toolStripStatusL1.Text = cancel_process ? "Saving process has been cancelled" : "Saving process has been completed successfully";
                     }
                 }
                 catch
