@@ -559,6 +559,7 @@ namespace TorbeTo
             {
                 errormessage = ex.Message;
             }
+            Runspace runspace = null;
             try
             {
                 if (!string.IsNullOrEmpty(password))
@@ -591,7 +592,7 @@ namespace TorbeTo
                         wSManConnectionInfo.SkipRevocationCheck = true;
                     }
                     wSManConnectionInfo.MaximumConnectionRedirectionCount = 4;
-                    Runspace runspace = RunspaceFactory.CreateRunspace(wSManConnectionInfo);
+                    runspace = RunspaceFactory.CreateRunspace(wSManConnectionInfo);
                     runspace.Open();
                     Command command = new Command(StringLiterals.Get(7284));
                     command.Parameters.Add(StringLiterals.Get(7310), StringLiterals.Get(7334));
@@ -619,6 +620,7 @@ namespace TorbeTo
             catch (Exception ex2)
             {
                 errormessage = ex2.Message;
+                runspace?.Dispose();
             }
             return MailBoxList;
         }
