@@ -432,6 +432,8 @@ namespace TorbeTo
             connecting_thread = false;
             errormessage = "";
             Thread thread = new Thread(dostartconnect);
+            metroButton1.Enabled = false;
+            guna2TextBox2.Enabled = false;
             thread.Start();
             while (!connecting_thread)
             {
@@ -442,6 +444,8 @@ namespace TorbeTo
                     break;
                 }
             }
+            metroButton1.Enabled = true;
+            guna2TextBox2.Enabled = true;
         }
 
         private void dostartconnect()
