@@ -54,6 +54,8 @@ namespace NSFConverter.Tests
             Assert.Equal("report.txt", report.Attachments.Single().ContentDisposition.FileName);
             Assert.Equal("eve@example.com", report.Bcc.Mailboxes.Single().Address);
             Assert.Null(Convert(ann, "($Inbox)", 0));
+            var quoted = SavedAsEml(Convert(ann, "($Sent)", 2));
+            Assert.Contains("<p style=\"color:navy\">The new price list is ready for Zenith.</p>", quoted.HtmlBody);
         }
 
         [Fact]

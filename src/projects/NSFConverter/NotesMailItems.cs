@@ -1014,8 +1014,7 @@ namespace TorbeTo.projects.NSFConverter
             messageText = messageText.Replace("=FD", "&#253;");
             messageText = messageText.Replace("=FE", "&#254;");
             messageText = messageText.Replace("=FF", "&#255;");
-            // Re-joins &nbsp; entities split by a soft line break. This must come before the
-            // "=\r\n" replacement below, which would otherwise leave "&nbs\np;".
+            // Re-joins &nbsp; entities split by a soft line break.
             messageText = messageText.Replace("&nbs=\r\np;", "&nbsp;");
             messageText = messageText.Replace("&nbs\np;", "&nbsp;");
 
@@ -1043,9 +1042,11 @@ namespace TorbeTo.projects.NSFConverter
             messageText = messageText.Replace("=1D", "");
             messageText = messageText.Replace("=1E", "");
             messageText = messageText.Replace("=1F", "");
-            // Soft line breaks are removed last of the escape rules, then CRLF is normalised to
-            // LF. An "=" at the end of a line therefore does not leave a stray character.
-            messageText = messageText.Replace("=\r\n", "\n");
+            // Soft line breaks (after CRLF or LF) are removed last of the escape rules, joining the
+            // split line, then CRLF is normalised to LF. An "=" at the end of a line therefore
+            // does not leave a stray character.
+            messageText = messageText.Replace("=\r\n", "");
+            messageText = messageText.Replace("=\n", "");
             messageText = messageText.Replace("\r\n", "\n");
 
             //delete LF
