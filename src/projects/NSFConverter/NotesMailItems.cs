@@ -1181,10 +1181,9 @@ namespace TorbeTo.projects.NSFConverter
 
 
                                             MailAddress rep = new MailAddress(emailad);
-                                            // A new attendee collection is created for every
-                                            // required attendee, so only the last parsed
-                                            // RequiredAttendees entry survives this loop.
-                                            calendar.Attendees = new MapiCalendarAttendees();
+                                            // The attendee collection is created for the first
+                                            // required attendee; later ones are added to it.
+                                            if (calendar.Attendees == null) calendar.Attendees = new MapiCalendarAttendees();
                                             calendar.Attendees.AppointmentRecipients.Add(rep.Address, rep.DisplayName, MapiRecipientType.MAPI_TO);
                                         }
                                         catch
@@ -1197,7 +1196,7 @@ namespace TorbeTo.projects.NSFConverter
                                                 emailad = emailad.Replace("/C=", "/");
                                             }
                                             MailAddress rep = new MailAddress(emailad);
-                                            calendar.Attendees = new MapiCalendarAttendees();
+                                            if (calendar.Attendees == null) calendar.Attendees = new MapiCalendarAttendees();
                                             calendar.Attendees.AppointmentRecipients.Add(rep.Address, rep.DisplayName, MapiRecipientType.MAPI_TO);
                                         }
 
