@@ -40,10 +40,9 @@ namespace TorbeTo
         Image_gif = 96,
         Image_tiff = 160,
         /// <summary>
-        /// 288 = 256 + 32, so this value also contains the Audio bit; a check on Audio alone
-        /// matches it.
+        /// 544 = 512 + 32: its own subtype bit with the Image bit.
         /// </summary>
-        Image_jpeg = 288,
+        Image_jpeg = 544,
 
         Audio = 256,
 
