@@ -59,9 +59,9 @@ namespace TorbeTo
         Multipart_signed = 270336,
 
         /// <summary>
-        /// 532480 = 524288 + 8192, so it also contains the Multipart bit.
+        /// 524288: a family bit of its own, not the Multipart bit.
         /// </summary>
-        Message = 532480
+        Message = 524288
     }
 
 
