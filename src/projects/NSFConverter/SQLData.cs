@@ -47,12 +47,13 @@ namespace TorbeTo.projects.NSFConverter
                     LocalFilePath = "vmailsmtpcn.db";
                 }
                 // With New=false an existing file is reused; any failure here leaves sqlite_conn
-                // unopened and is swallowed.
+                // unopened and is shown.
                 sqlite_conn = new SQLiteConnection("Data Source=" + LocalFilePath + ";Version=3;New=false;Compress=True;");
                 sqlite_conn.Open();
             }
             catch (Exception ex)
             {
+                MessageBox.Show(ex.Message);
             }
         }
         private void close()
