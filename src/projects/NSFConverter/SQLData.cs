@@ -184,7 +184,7 @@ namespace TorbeTo.projects.NSFConverter
                             cmd.Parameters.AddWithValue("@smtp_address", data.smtp_address);
                             cmd.Parameters.AddWithValue("@cn_address", data.cn_address);
 
-                            SQLiteDataReader dr = cmd.ExecuteReader();
+                            cmd.ExecuteNonQuery();
 
 
                         }
