@@ -83,7 +83,7 @@ namespace TorbeTo.projects.NSFConverter
 
                     System.Data.DataTable dt = new System.Data.DataTable();
 
-                    SQLiteCommand cmd = sqlite_conn.CreateCommand();
+                    using SQLiteCommand cmd = sqlite_conn.CreateCommand();
                     cmd.CommandText = cmdText;
                     // A null name is queried as an empty string, matching how AddCNSMTP and
                     // EditCNSMTP store it.
