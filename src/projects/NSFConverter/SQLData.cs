@@ -144,8 +144,9 @@ namespace TorbeTo.projects.NSFConverter
 
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                MessageBox.Show(ex.Message);
             }
         }
 
