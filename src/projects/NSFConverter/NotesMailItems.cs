@@ -450,10 +450,16 @@ namespace TorbeTo.projects.NSFConverter
 
         private string Base64Decode(string base64EncodedData)
         {
-            // Throws on invalid base64. In the multipart loop that stops the body walk, and in
-            // GetMessageBody the exception is not caught on that path.
-            byte[] base64EncodedBytes = Convert.FromBase64String(base64EncodedData);
-            return Encoding.UTF8.GetString(base64EncodedBytes);
+            // Invalid base64 gives an empty string, so one bad part does not stop the body walk.
+            try
+            {
+                byte[] base64EncodedBytes = Convert.FromBase64String(base64EncodedData);
+                return Encoding.UTF8.GetString(base64EncodedBytes);
+            }
+            catch (FormatException)
+            {
+                return "";
+            }
         }
 
         /// <summary>
