@@ -113,6 +113,44 @@ namespace NSFConverter.Tests
             form.Close();
         }
 
+        [Fact]
+        public void MigrationKeepsEachFoldersMessagesOutOfOtherFolders()
+        {
+            using (var imap = Connect())
+            {
+                foreach (var folder in imap.GetFolders(imap.PersonalNamespaces[0]).Where(f => f.FullName.StartsWith("ann")).OrderByDescending(f => f.FullName.Length))
+                    folder.Delete();
+                // The account already holds ann/Projects as a folder that only holds folders.
+                imap.GetFolder(imap.PersonalNamespaces[0]).Create("ann", true).Create("Projects", false);
+            }
+            var (main, form) = Migrate("ann.nsf");
+
+            using (var imap = Connect())
+            {
+                Assert.Equal(new[] { "Re: Quarter figures" }, Subjects(imap, "ann/Sent"));
+                Assert.Equal(new[] { "Acme contract" }, Subjects(imap, "ann/Projects/Acme"));
+            }
+            form.Close();
+        }
+
+        static (MainForm, MigrateToGmail) Migrate(params string[] files)
+        {
+            var main = new MainForm();
+            foreach (var file in files)
+                main.OpenNSFFile(file.Contains("/") ? file : Ui.Sample(file));
+            var login = Login("127.0.0.1", User, Password, Port.ToString());
+            Ui.Call(login, "cmdcon_Click");
+            var form = new MigrateToGmail
+            {
+                SoftwareAs = "Demo", sourceFileListData = main.sourceFileListData, treeView = main.treeView, MailBoxList = login.MailBoxList,
+                defaultusername = login.email_address, imapclientservices = login.imap_client, tempPath = main.tempPath, sqldata = main.sqldata, nscnList = main.sqldata.GetSTMPCNList(),
+            };
+            form.Show();
+            Ui.Get<Button>(form, "buttonMigration").PerformClick();
+            Ui.Pump(() => main.sourceFileListData.All(s => s.Status != "Pending" && s.Status != "Running") && Ui.Get<Button>(form, "buttonCancel").Text == "Exit", 120);
+            return (main, form);
+        }
+
         static ImapClient Connect()
         {
             var imap = new ImapClient();

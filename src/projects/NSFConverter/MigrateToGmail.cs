@@ -516,10 +516,9 @@ namespace TorbeTo.projects.NSFConverter
                                             {
                                                 try
                                                 {
-                                                    // ImportMailItems appends to the client's currently
-                                                    // selected folder. This selection therefore decides
-                                                    // where the folder's messages land. If it throws,
-                                                    // the previous selection stays in effect.
+                                                    // ImportMailItems appends to CurrentFolder by name, so
+                                                    // a failed selection leaves no earlier folder in its
+                                                    // place.
                                                     imapclientservices.SelectFolder(CurrentFolder.Name);
                                                     imapclientservices.SubscribeFolder(imapclientservices.CurrentFolder.Name);
                                                 }
@@ -763,13 +762,13 @@ namespace TorbeTo.projects.NSFConverter
 
                 try
                 {
-                    // The message is appended only while the client has a selected folder with a
-                    // name. The temp file is deleted after the append call returns.
-                    if (imapclientservices.CurrentFolder != null)
+                    // The message is appended to this folder's target, whatever the client has
+                    // selected. The temp file is deleted after the append call returns.
+                    if (CurrentFolder != null)
                     {
-                        if (imapclientservices.CurrentFolder.Name != null)
+                        if (CurrentFolder.Name != null)
                         {
-                            imapclientservices.AppendMessage(imapclientservices.CurrentFolder.Name, temp_name);
+                            imapclientservices.AppendMessage(CurrentFolder.Name, temp_name);
                         }
                     }
                     File.Delete(temp_name);
