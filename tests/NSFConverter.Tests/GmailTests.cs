@@ -125,6 +125,10 @@ namespace NSFConverter.Tests
             }
             var (main, form) = Migrate("ann.nsf");
 
+            // ann/Projects takes no messages, so its one message is not counted and the file is not Completed.
+            Assert.Contains("Projects,1,0", Log(form));
+            Assert.Contains("Projects\\Acme,1,1", Log(form));
+            Assert.Equal("Failed", main.sourceFileListData.Single().Status);
             using (var imap = Connect())
             {
                 Assert.Equal(new[] { "Re: Quarter figures" }, Subjects(imap, "ann/Sent"));
@@ -150,6 +154,9 @@ namespace NSFConverter.Tests
             Ui.Pump(() => main.sourceFileListData.All(s => s.Status != "Pending" && s.Status != "Running") && Ui.Get<Button>(form, "buttonCancel").Text == "Exit", 120);
             return (main, form);
         }
+
+        static List<string> Log(MigrateToGmail form) =>
+            Ui.Get<ListView>(form, "fastObjectListView1").Items.Cast<ListViewItem>().Select(i => string.Join(",", i.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text))).ToList();
 
         static ImapClient Connect()
         {

@@ -54,6 +54,7 @@ namespace TorbeTo.projects.NSFConverter
         private bool IgnoreMetafile = true;
         string SourceOSTPath = "";
         private bool prefixInbox = false;
+        private bool import_failed = false;
 
         private bool translate_cn_smtp;
 
@@ -443,6 +444,7 @@ namespace TorbeTo.projects.NSFConverter
                     foreach (sourceFileList sofList in sourceFileListData)
                     {
                         MessageLog = new List<savingLogProgress>();
+                        import_failed = false;
 
                         DestinationStoreName = sofList.FileName;
                         FolderList = sofList.FolderList;
@@ -602,10 +604,9 @@ namespace TorbeTo.projects.NSFConverter
                                                                     if (message != null)
                                                                     {
                                                                         ImportOffice365Server(message.MessageClass, message);
-                                                                        // This holds the loop index of the latest entry that
-                                                                        // produced a message, not a separate tally of
-                                                                        // appended items.
-                                                                        tempLog.saved_message_count = i;
+                                                                        // A failed append throws past this line, so only
+                                                                        // appended items are counted.
+                                                                        tempLog.saved_message_count++;
                                                                         if (buttonMigration.InvokeRequired)
                                                                         {
                                                                             buttonMigration.Invoke(new MethodInvoker(delegate
@@ -638,7 +639,10 @@ namespace TorbeTo.projects.NSFConverter
                                                                         }
                                                                     }
                                                                 }
-                                                                catch { }
+                                                                catch
+                                                                {
+                                                                    import_failed = true;
+                                                                }
                                                             }
                                                         }
                                                     }
@@ -659,6 +663,10 @@ namespace TorbeTo.projects.NSFConverter
                                 {
                                     sofList.Status = "Cancel";
                                 }
+                                else if (import_failed)
+                                {
+                                    sofList.Status = "Failed";
+                                }
                                 else
                                 {
                                     sofList.Status = "Completed";
@@ -671,6 +679,10 @@ namespace TorbeTo.projects.NSFConverter
                             if (cancel_process)
                             {
                                 sofList.Status = "Cancel";
+                            }
+                            else if (import_failed)
+                            {
+                                sofList.Status = "Failed";
                             }
                             else
                             {
@@ -739,6 +751,7 @@ namespace TorbeTo.projects.NSFConverter
                     }
                     catch (Exception ex)
                     {
+                        throw;
                     }
 
 
@@ -747,7 +760,7 @@ namespace TorbeTo.projects.NSFConverter
             }
             catch
             {
-
+                throw;
             }
         }
 
@@ -775,11 +788,13 @@ namespace TorbeTo.projects.NSFConverter
                 }
                 catch (Exception ex2)
                 {
+                    throw;
                 }
             }
             catch (Exception ex)
             {
                 Console.WriteLine(ex.Message);
+                throw;
             }
         }
 
