@@ -137,6 +137,28 @@ namespace NSFConverter.Tests
             form.Close();
         }
 
+        [Fact]
+        public void MigrationPutsOnlyAFolderTheServerRefusesUnderInbox()
+        {
+            using (var imap = Connect())
+                foreach (var folder in imap.GetFolders(imap.PersonalNamespaces[0]).Where(f => f.FullName.StartsWith("scratch") || f.FullName.StartsWith("INBOX/")).OrderByDescending(f => f.FullName.Length))
+                    folder.Delete();
+            // The server refuses a folder named "tmp" at any level.
+            string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString()), file = Path.Combine(dir, "scratch.nsf");
+            Directory.CreateDirectory(dir);
+            File.WriteAllText(file, "<notesdatabase><folder name=\"tmp\"/><folder name=\"Later\"><document><item name=\"Form\"><text>Memo</text></item>" +
+                "<item name=\"Subject\"><text>Filed later</text></item><item name=\"Body\"><richtext>Hi</richtext></item></document></folder></notesdatabase>");
+            var (main, form) = Migrate(file);
+
+            using (var imap = Connect())
+            {
+                var names = imap.GetFolders(imap.PersonalNamespaces[0]).Select(f => f.FullName).ToList();
+                Assert.DoesNotContain(names, n => n.StartsWith("INBOX/Inbox"));
+                Assert.Equal(new[] { "Filed later" }, Subjects(imap, "scratch/Later"));
+            }
+            form.Close();
+        }
+
         static (MainForm, MigrateToGmail) Migrate(params string[] files)
         {
             var main = new MainForm();

@@ -191,13 +191,15 @@ namespace TorbeTo.projects.NSFConverter
                 folderPath = folderPath.Replace("INBOX", "Inbox");
                 ImapFolderInfo fi = null;
                 string CompletePath = "";
+                string givenPath = folderPath;
                 bool restart = true;
+                prefixInbox = false;
                 while (restart)
                 {
                     restart = false;
                     if (prefixInbox)
                     {
-                        folderPath = "Inbox" + @"\" + folderPath;
+                        folderPath = "Inbox" + @"\" + givenPath;
                     }
                     // A slash inside a source folder name becomes a space, so the name stays one
                     // segment. Brackets are removed outright.
@@ -227,14 +229,13 @@ namespace TorbeTo.projects.NSFConverter
                             catch (Exception ex)
                             {
                                 // The first six segment failures (retry 0 to 5) restart the whole
-                                // path with an Inbox prefix. Later failures only bump the count
-                                // and move on to the next segment.
+                                // given path with one Inbox prefix. Later failures only bump the
+                                // count and move on to the next segment.
                                 if (retry <= 5)
                                 {
                                     retry++;
-                                    // prefixInbox is a field and is never reset here. Once one
-                                    // path fails, every later folder in this form is built under
-                                    // Inbox.
+                                    // prefixInbox is cleared at each call, so a later folder is
+                                    // built under Inbox only if its own path fails.
                                     prefixInbox = true;
                                     restart = true;
                                     break;
