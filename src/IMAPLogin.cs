@@ -64,6 +64,9 @@ namespace TorbeTo
 
 		private void cmdcon_Click(object sender, EventArgs e)
 		{
+			// A click while an attempt is still waiting below (DoEvents) is ignored.
+			if (_bworkerconnect != null && _bworkerconnect.IsBusy)
+				return;
 			if (String.IsNullOrEmpty(txtimapserver.Text))
 			{
 				MessageBox.Show(Util.Decrypted(Consts._IMAP_ERR013));

@@ -41,6 +41,19 @@ namespace NSFConverter.Tests
         }
 
         [Fact]
+        public void LoginClickedAgainWhileConnectingAddsTheAccountOnce()
+        {
+            var login = Login("127.0.0.1", User, Password, Port.ToString());
+            var again = new Timer { Interval = 1 };
+            again.Tick += (_, e) => { again.Stop(); Ui.Call(login, "cmdcon_Click"); };
+            again.Start();
+            Ui.Call(login, "cmdcon_Click");
+
+            Assert.True(login.connecting_thread);
+            Assert.Equal(new[] { User }, login.MailBoxList);
+        }
+
+        [Fact]
         public void LoginWithAWrongPasswordStaysOpenWithTheServersError()
         {
             var login = Login("127.0.0.1", User, "wrong", Port.ToString());
