@@ -70,7 +70,7 @@ namespace TorbeTo
 			if (String.IsNullOrEmpty(txtimapserver.Text))
 			{
 				MessageBox.Show(Util.Decrypted(Consts._IMAP_ERR013));
-				txtuname.Focus();
+				txtimapserver.Focus();
 				return;
 			}
 			if (String.IsNullOrEmpty(txtuname.Text))
