@@ -777,7 +777,7 @@ namespace TorbeTo.projects.NSFConverter
                 try
                 {
                     // The message is appended to this folder's target, whatever the client has
-                    // selected. The temp file is deleted after the append call returns.
+                    // selected. The temp file is deleted after the append call, failed or not.
                     if (CurrentFolder != null)
                     {
                         if (CurrentFolder.Name != null)
@@ -789,6 +789,7 @@ namespace TorbeTo.projects.NSFConverter
                 }
                 catch (Exception ex2)
                 {
+                    File.Delete(temp_name);
                     throw;
                 }
             }
