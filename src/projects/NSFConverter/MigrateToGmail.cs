@@ -648,13 +648,19 @@ namespace TorbeTo.projects.NSFConverter
                                                         }
                                                     }
                                                 }
-                                                catch { }
+                                                catch
+                                                {
+                                                    import_failed = true;
+                                                }
                                             }
                                         }
                                     }
                                 }
                             }
-                            catch { }
+                            catch
+                            {
+                                import_failed = true;
+                            }
                         }
                         if (buttonMigration.InvokeRequired)
                         {
