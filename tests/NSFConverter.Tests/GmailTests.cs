@@ -159,8 +159,8 @@ namespace NSFConverter.Tests
             // The server refuses a folder named "tmp" at any level.
             string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString()), file = Path.Combine(dir, "scratch.nsf");
             Directory.CreateDirectory(dir);
-            File.WriteAllText(file, "<notesdatabase><folder name=\"tmp\"/><folder name=\"Later\"><document><item name=\"Form\"><text>Memo</text></item>" +
-                "<item name=\"Subject\"><text>Filed later</text></item><item name=\"Body\"><richtext>Hi</richtext></item></document></folder></notesdatabase>");
+            File.WriteAllText(file, "<notesdatabase><folder name=\"tmp\"><document><item name=\"Form\"><text>Memo</text></item><item name=\"Subject\"><text>Scratch</text></item>" +
+                "</document></folder><folder name=\"Later\"><document><item name=\"Form\"><text>Memo</text></item><item name=\"Subject\"><text>Filed later</text></item></document></folder></notesdatabase>");
             var (main, form) = Migrate(file);
 
             using (var imap = Connect())
@@ -168,6 +168,8 @@ namespace NSFConverter.Tests
                 var names = imap.GetFolders(imap.PersonalNamespaces[0]).Select(f => f.FullName).ToList();
                 Assert.DoesNotContain(names, n => n.StartsWith("INBOX/Inbox"));
                 Assert.Equal(new[] { "Filed later" }, Subjects(imap, "scratch/Later"));
+                // Its items go to the nearest folder that could be made, not to a cut-down name.
+                Assert.Equal(new[] { "Scratch" }, Subjects(imap, "INBOX/scratch"));
             }
             form.Close();
         }

@@ -229,8 +229,8 @@ namespace TorbeTo.projects.NSFConverter
                             catch (Exception ex)
                             {
                                 // The first six segment failures (retry 0 to 5) restart the whole
-                                // given path with one Inbox prefix. Later failures only bump the
-                                // count and move on to the next segment.
+                                // given path with one Inbox prefix. A later failure drops that
+                                // segment and moves on to the next, so its items go to the parent.
                                 if (retry <= 5)
                                 {
                                     retry++;
@@ -243,6 +243,7 @@ namespace TorbeTo.projects.NSFConverter
                                 else
                                 {
                                     retry++;
+                                    CompletePath = CompletePath.Substring(0, CompletePath.Length - path.Length);
                                 }
                             }
                         }
