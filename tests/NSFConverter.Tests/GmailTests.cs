@@ -144,7 +144,7 @@ namespace NSFConverter.Tests
             Assert.Equal("Failed", main.sourceFileListData.Single().Status);
             using (var imap = Connect())
             {
-                Assert.Equal(new[] { "Re: Quarter figures" }, Subjects(imap, "ann/Sent"));
+                Assert.Equal(new[] { "Re: Quarter figures", "Price list (quoted-printable HTML)" }, Subjects(imap, "ann/Sent"));
                 Assert.Equal(new[] { "Acme contract" }, Subjects(imap, "ann/Projects/Acme"));
             }
             form.Close();
