@@ -90,19 +90,10 @@ namespace NSFConverter.Tests
             main.OpenNSFFile(Ui.Sample("ann.nsf"));
             main.OpenNSFFile(Ui.Sample("bulk.nsf"));
             main.sourceFileListData[0].FolderList.Single(f => f.FullPath == "($Sent)").TreeNode.Checked = false;
-            var login = Login("127.0.0.1", User, Password, Port.ToString());
-            Ui.Call(login, "cmdcon_Click");
-            var form = new MigrateToGmail
-            {
-                SoftwareAs = "Demo", sourceFileListData = main.sourceFileListData, treeView = main.treeView, MailBoxList = login.MailBoxList,
-                defaultusername = login.email_address, imapclientservices = login.imap_client, tempPath = main.tempPath, sqldata = main.sqldata, nscnList = main.sqldata.GetSTMPCNList(),
-            };
-            form.Show();
-            Ui.Get<Button>(form, "buttonMigration").PerformClick();
-            Ui.Pump(() => main.sourceFileListData.All(s => s.Status == "Completed") && Ui.Get<Button>(form, "buttonCancel").Text == "Exit", 120);
+            var form = Migrate(main);
 
             Assert.Equal(new[] { "Completed", "Completed" }, Ui.Get<ListView>(form, "objectListView1").Items.Cast<ListViewItem>().Select(i => i.SubItems[2].Text));
-            var log = Ui.Get<ListView>(form, "fastObjectListView1").Items.Cast<ListViewItem>().Select(i => string.Join(",", i.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text))).ToList();
+            var log = Log(form);
             Assert.Contains("Inbox,3,3", log);
             Assert.Contains("Inbox,35,30", log);
             using (var imap = Connect())
@@ -136,7 +127,9 @@ namespace NSFConverter.Tests
                 // The account already holds ann/Projects as a folder that only holds folders.
                 imap.GetFolder(imap.PersonalNamespaces[0]).Create("ann", true).Create("Projects", false);
             }
-            var (main, form) = Migrate("ann.nsf");
+            var main = new MainForm();
+            main.OpenNSFFile(Ui.Sample("ann.nsf"));
+            var form = Migrate(main);
 
             // ann/Projects takes no messages, so its one message is not counted and the file is not Completed.
             Assert.Contains("Projects,1,0", Log(form));
@@ -161,7 +154,9 @@ namespace NSFConverter.Tests
             Directory.CreateDirectory(dir);
             File.WriteAllText(file, "<notesdatabase><folder name=\"tmp\"><document><item name=\"Form\"><text>Memo</text></item><item name=\"Subject\"><text>Scratch</text></item>" +
                 "</document></folder><folder name=\"Later\"><document><item name=\"Form\"><text>Memo</text></item><item name=\"Subject\"><text>Filed later</text></item></document></folder></notesdatabase>");
-            var (main, form) = Migrate(file);
+            var main = new MainForm();
+            main.OpenNSFFile(file);
+            var form = Migrate(main);
 
             using (var imap = Connect())
             {
@@ -174,11 +169,8 @@ namespace NSFConverter.Tests
             form.Close();
         }
 
-        static (MainForm, MigrateToGmail) Migrate(params string[] files)
+        static MigrateToGmail Migrate(MainForm main)
         {
-            var main = new MainForm();
-            foreach (var file in files)
-                main.OpenNSFFile(file.Contains("/") ? file : Ui.Sample(file));
             var login = Login("127.0.0.1", User, Password, Port.ToString());
             Ui.Call(login, "cmdcon_Click");
             var form = new MigrateToGmail
@@ -189,7 +181,7 @@ namespace NSFConverter.Tests
             form.Show();
             Ui.Get<Button>(form, "buttonMigration").PerformClick();
             Ui.Pump(() => main.sourceFileListData.All(s => s.Status != "Pending" && s.Status != "Running") && Ui.Get<Button>(form, "buttonCancel").Text == "Exit", 120);
-            return (main, form);
+            return form;
         }
 
         static List<string> Log(MigrateToGmail form) =>
