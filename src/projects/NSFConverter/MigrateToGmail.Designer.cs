@@ -189,7 +189,7 @@ namespace TorbeTo.projects.NSFConverter
             this.buttonCancel.TabIndex = 68;
             this.buttonCancel.Text = "Exit";
             this.buttonCancel.UseVisualStyleBackColor = false;
-            this.buttonCancel.Click += new System.EventHandler(this.button2_Click);
+            this.buttonCancel.Click += new System.EventHandler(this.buttonCancel_Click);
             // 
             // buttonMigration
             // 
@@ -203,7 +203,7 @@ namespace TorbeTo.projects.NSFConverter
             this.buttonMigration.TabIndex = 67;
             this.buttonMigration.Text = "Import Now";
             this.buttonMigration.UseVisualStyleBackColor = false;
-            this.buttonMigration.Click += new System.EventHandler(this.button1_Click);
+            this.buttonMigration.Click += new System.EventHandler(this.buttonMigration_Click);
             // 
             // panel1
             // 

@@ -66,7 +66,7 @@ namespace TorbeTo.projects.NSFConverter
             InitializeComponent();
         }
 
-        private void button2_Click(object sender, EventArgs e)
+        private void buttonCancel_Click(object sender, EventArgs e)
         {
             // The same button serves as Cancel during a run and Exit otherwise. Cancelling sets a
             // flag that is checked between items and folders, so the current message still
@@ -81,7 +81,7 @@ namespace TorbeTo.projects.NSFConverter
             }
         }
 
-        private void button1_Click(object sender, EventArgs e)
+        private void buttonMigration_Click(object sender, EventArgs e)
         {
             try
             {
@@ -451,13 +451,13 @@ namespace TorbeTo.projects.NSFConverter
                         DestinationStoreName = sofList.FileName;
                         FolderList = sofList.FolderList;
                         CurrentSource = sofList;
-                        var ider = Path.GetFileName(sofList.FilePath);
+                        var storeName = Path.GetFileName(sofList.FilePath);
                         // The replace is case-sensitive and applies anywhere in the name.
                         // "jdoe.nsf" becomes "jdoe", but "jdoe.NSF" is left as it is. The result
                         // is the top-level IMAP folder for this file.
-                        ider = ider.Replace(".nsf", "");
-                        DestinationStoreName = ider;
-                        NotesViewEntryCollection tempEntititesData = null;
+                        storeName = storeName.Replace(".nsf", "");
+                        DestinationStoreName = storeName;
+                        NotesViewEntryCollection viewEntries = null;
                         // A file with no folder list, or one reached after a cancel, copies
                         // nothing but is still marked Cancel or Completed below.
                         if (FolderList != null && !cancel_process)
@@ -541,10 +541,10 @@ namespace TorbeTo.projects.NSFConverter
                                                     Domino.NotesView view = CurrentSource.notesDatabase.GetView(fl.FullPath);
                                                     if (view != null)
                                                     {
-                                                        tempEntititesData = view.AllEntries;
-                                                        if (tempEntititesData != null)
+                                                        viewEntries = view.AllEntries;
+                                                        if (viewEntries != null)
                                                         {
-                                                            counter = tempEntititesData.Count;
+                                                            counter = viewEntries.Count;
                                                         }
                                                     }
                                                     tempLog = new savingLogProgress();
@@ -601,11 +601,11 @@ namespace TorbeTo.projects.NSFConverter
 
                                                                 try
                                                                 {
-                                                                    NotesViewEntry currentdocument = tempEntititesData.GetNthEntry(i);
+                                                                    NotesViewEntry currentdocument = viewEntries.GetNthEntry(i);
                                                                     MapiMessage message = notesMailItems.CreateMapiMessage(currentdocument);
                                                                     if (message != null)
                                                                     {
-                                                                        ImportOffice365Server(message.MessageClass, message);
+                                                                        ImportToImapServer(message.MessageClass, message);
                                                                         // A failed append throws past this line, so only
                                                                         // appended items are counted.
                                                                         tempLog.saved_message_count++;
@@ -620,7 +620,7 @@ namespace TorbeTo.projects.NSFConverter
                                                                                 progressBar1.Value = i;
                                                                                 if (message.Subject != null)
                                                                                 {
-                                                                                    toolStripStatusL1.Text = "Saving Message " + i.ToString() + "/" + counter.ToString() + ": ( " + message.Subject.ToString() + " )";
+                                                                                    toolStripStatusL1.Text = "Saving Message " + i.ToString() + "/" + counter.ToString() + ": ( " + message.Subject + " )";
                                                                                 }
                                                                                 if (tempLog != null)
                                                                                 {
@@ -632,7 +632,7 @@ namespace TorbeTo.projects.NSFConverter
                                                                         {
                                                                             if (message.Subject != null)
                                                                             {
-                                                                                toolStripStatusL1.Text = "Saving Message " + i.ToString() + "/" + counter.ToString() + ": ( " + message.Subject.ToString() + " )";
+                                                                                toolStripStatusL1.Text = "Saving Message " + i.ToString() + "/" + counter.ToString() + ": ( " + message.Subject + " )";
                                                                             }
                                                                             if (tempLog != null)
                                                                             {
@@ -704,18 +704,16 @@ namespace TorbeTo.projects.NSFConverter
                     {
                         buttonMigration.Invoke(new MethodInvoker(delegate
                         {
-                            string rscMsg1 = "Gmail or IMAP Account Import process has been completed successfully";
                             buttonMigration.Enabled = true;
                             progressBar1.Value = 0;
-                            toolStripStatusL1.Text = rscMsg1;
+                            toolStripStatusL1.Text = "Gmail or IMAP Account Import process has been completed successfully";
                         }));
                     }
                     else
                     {
-                        string rscMsg1 = "Gmail or IMAP Account Import process has been completed successfully";
                         buttonMigration.Enabled = true;
                         progressBar1.Value = 0;
-                        toolStripStatusL1.Text = rscMsg1;
+                        toolStripStatusL1.Text = "Gmail or IMAP Account Import process has been completed successfully";
                     }
                 }
                 catch
@@ -740,7 +738,7 @@ namespace TorbeTo.projects.NSFConverter
             }
         }
 
-        private void ImportOffice365Server(string itemType, MapiMessage message)
+        private void ImportToImapServer(string itemType, MapiMessage message)
         {
             try
             {
@@ -816,8 +814,7 @@ namespace TorbeTo.projects.NSFConverter
                     BitConverter.ToUInt32(bytes, 4) ^
                     BitConverter.ToUInt32(bytes, 8) ^
                     BitConverter.ToUInt32(bytes, 12);
-            var ret = i.ToString("X");
-            return ret;
+            return i.ToString("X");
         }
 
         /// <summary>
@@ -826,24 +823,24 @@ namespace TorbeTo.projects.NSFConverter
         /// </summary>
         private bool CheckFolderForSave(string fullpath)
         {
-            bool ins = false;
-            foreach (var v1 in ListTreeNode)
+            bool save = false;
+            foreach (var node in ListTreeNode)
             {
-                if (v1.FullPath == fullpath)
+                if (node.FullPath == fullpath)
                 {
-                    if (v1.Checked)
+                    if (node.Checked)
                     {
-                        ins = true;
+                        save = true;
                         break;
                     }
                     else
                     {
-                        ins = false;
+                        save = false;
                         break;
                     }
                 }
             }
-            return ins;
+            return save;
         }
 
         private void linkLabel4_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
