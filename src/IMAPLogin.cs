@@ -49,12 +49,12 @@ namespace TorbeTo
 			_zerr = "";
 			_spamfolder= Util.Decrypted(Consts._imap_DfltBox);
 		}
-		private bool CheckMail(string e)
+		private bool CheckMail(string address)
 		{
 			try
 			{
-				System.Net.Mail.MailAddress mailAddress = new System.Net.Mail.MailAddress(e);
-				return mailAddress.Address == e;
+				System.Net.Mail.MailAddress mailAddress = new System.Net.Mail.MailAddress(address);
+				return mailAddress.Address == address;
 			}
 			catch
 			{
@@ -321,7 +321,7 @@ namespace TorbeTo
 		}
 		#endregion
 
-		private void IMAPLogin_Paint(object sender, PaintEventArgs e)
+		private void pnlbottom_Paint(object sender, PaintEventArgs e)
 		{
 
 		}
@@ -554,7 +554,7 @@ namespace TorbeTo
 			this.pnlbottom.Name = "pnlbottom";
 			this.pnlbottom.Size = new System.Drawing.Size(546, 54);
 			this.pnlbottom.TabIndex = 50;
-			this.pnlbottom.Paint += new System.Windows.Forms.PaintEventHandler(this.IMAPLogin_Paint);
+			this.pnlbottom.Paint += new System.Windows.Forms.PaintEventHandler(this.pnlbottom_Paint);
 			// 
 			// pnltop
 			// 
