@@ -249,7 +249,7 @@ namespace TorbeTo.projects.NSFConverter
             try
             {
 
-                bool has_data = false;
+                bool table_exists = false;
 
 
                 if (sqlite_conn != null)
@@ -285,12 +285,12 @@ namespace TorbeTo.projects.NSFConverter
                         // smtpcnaddess, spelling included.
                         if (tablename == "smtpcnaddess")
                         {
-                            has_data = true;
+                            table_exists = true;
                             break;
                         }
 
                     }
-                    if (!has_data)
+                    if (!table_exists)
                     {
                         try
                         {
