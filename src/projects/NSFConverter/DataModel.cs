@@ -4,8 +4,6 @@ using Aspose.Email.Mapi;
 using System.Windows.Forms;
 using MetroFramework;
 using Aspose.Email;
-using System.Diagnostics.Eventing.Reader;
-using System.Runtime.CompilerServices;
 
 namespace TorbeTo.projects.NSFConverter
 {
