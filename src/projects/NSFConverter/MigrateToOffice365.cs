@@ -95,20 +95,20 @@ namespace TorbeTo.projects.NSFConverter
                             data.Status = "Pending";
                             bool gotmatch = false;
                             string username = data.FileName;
-                            string[] tempq = username.Split('@');
-                            if (tempq.Count() > 1)
+                            string[] usernameParts = username.Split('@');
+                            if (usernameParts.Count() > 1)
                             {
-                                username = tempq[0];
+                                username = usernameParts[0];
                             }
                             foreach (string mbx in MailBoxList)
                             {
                                 try
                                 {
                                     string mailbox = "";
-                                    string[] tempz = mbx.Split('@');
-                                    if (tempz.Count() > 1)
+                                    string[] mailboxParts = mbx.Split('@');
+                                    if (mailboxParts.Count() > 1)
                                     {
-                                        mailbox = tempz[0];
+                                        mailbox = mailboxParts[0];
                                     }
                                     if (username.ToLower() == mailbox.ToLower())
                                     {
@@ -186,7 +186,7 @@ namespace TorbeTo.projects.NSFConverter
         /// </summary>
         public sourceFileList getSourceFileNode(string filepath)
         {
-            sourceFileList tempFunction = new sourceFileList();
+            sourceFileList match = new sourceFileList();
 
             foreach (sourceFileList item in sourceFileListData)
             {
@@ -194,7 +194,7 @@ namespace TorbeTo.projects.NSFConverter
                 {
                     if (item.FilePath == filepath)
                     {
-                        tempFunction = item;
+                        match = item;
                         break;
                     }
 
@@ -205,7 +205,7 @@ namespace TorbeTo.projects.NSFConverter
                 }
             }
 
-            return tempFunction;
+            return match;
         }
 
         public void ChangeMappingField(string source, string destination)
@@ -244,8 +244,8 @@ namespace TorbeTo.projects.NSFConverter
 
                     // Text is the first column (FilePath) and SubItems[1] the second (Mailbox),
                     // following the column order in the designer.
-                    string src = ((ListViewItem)objectListView1.SelectedItem).Text.ToString();
-                    string dst = ((ListViewItem)objectListView1.SelectedItem).SubItems[1].Text.ToString();
+                    string src = objectListView1.SelectedItem.Text;
+                    string dst = objectListView1.SelectedItem.SubItems[1].Text;
                     // Only one mapping dialog exists at a time. szFrmMapping is cleared in
                     // FormClosed, and until then further clicks do nothing.
                     if (src != "" && MailBoxList.Count > 0 && szFrmMapping == null)
@@ -266,9 +266,7 @@ namespace TorbeTo.projects.NSFConverter
                             {
                                 if (szFrmMapping.changeAction)
                                 {
-                                    string srcX = szFrmMapping.CurrentPSTFile;
-                                    string dstX = szFrmMapping.OutlookMappingText;
-                                    ChangeMappingField(srcX, dstX);
+                                    ChangeMappingField(szFrmMapping.CurrentPSTFile, szFrmMapping.OutlookMappingText);
                                 }
                             }
                             szFrmMapping = null;
@@ -447,7 +445,6 @@ namespace TorbeTo.projects.NSFConverter
                     {
                         try
                         {
-                            var expire_time = _access_paramiter.session_expire_time;
                             TokanStatus = _access_paramiter.currentmailbox + " Tokan Expire Time : " + _access_paramiter.session_expire_time.LocalDateTime.ToString();
                             timespan = (_access_paramiter.session_expire_time.LocalDateTime.Subtract(current_time)).TotalMinutes;
                             TokanStatus = TokanStatus + " (Minute :" + timespan.ToString() + ")";
@@ -622,9 +619,9 @@ namespace TorbeTo.projects.NSFConverter
                                         // calls.
                                         _access_paramiter.exservices.Timeout = 900000;
                                     }
-                                    catch (Exception eefb)
+                                    catch (Exception ex)
                                     {
-                                        System.Windows.Forms.MessageBox.Show(eefb.Message, "Error", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
+                                        System.Windows.Forms.MessageBox.Show(ex.Message, "Error", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
                                     }
                                 }
                             }
@@ -657,7 +654,6 @@ namespace TorbeTo.projects.NSFConverter
                     }
                     try
                     {
-                        var expire_time = _access_paramiter.session_expire_time;
                         TokanStatus = _access_paramiter.currentmailbox + " Tokan Expire Time : " + _access_paramiter.session_expire_time.LocalDateTime.ToString();
                         timespan = (_access_paramiter.session_expire_time.LocalDateTime.Subtract(current_time)).TotalMinutes;
                         TokanStatus = TokanStatus + " (Minute :" + timespan.ToString() + ")";
@@ -882,9 +878,9 @@ namespace TorbeTo.projects.NSFConverter
                             DestinationStoreName = sofList.FileName;
                             FolderList = sofList.FolderList;
                             CurrentSource = sofList;
-                            string r1 = System.IO.Path.GetFileName(sofList.FilePath);
-                            r1 = r1.Replace(".nsf", "");
-                            DestinationStoreName = r1;
+                            string storeName = System.IO.Path.GetFileName(sofList.FilePath);
+                            storeName = storeName.Replace(".nsf", "");
+                            DestinationStoreName = storeName;
                             NotesViewEntryCollection nvec = null;
                             currentmailbox = sofList.Mailbox;
                             // A new O365_Lib is built per source so every import goes to the
@@ -907,11 +903,11 @@ namespace TorbeTo.projects.NSFConverter
                                 }
                                 try
                                 {
-                                    foreach (clsFolderList tempFL in FolderList)
+                                    foreach (clsFolderList folder in FolderList)
                                     {
-                                        if (tempFL.TreeNode != null)
+                                        if (folder.TreeNode != null)
                                         {
-                                            if (CheckFolderForSave(tempFL.TreeNode.FullPath))
+                                            if (CheckFolderForSave(folder.TreeNode.FullPath))
                                             {
                                                 if (cancel_process)
                                                 {
@@ -923,10 +919,10 @@ namespace TorbeTo.projects.NSFConverter
                                                 notesMailItems.exporter = CurrentSource.exporter;
                                                 notesMailItems.extactBodyByDXL = CurrentSource.extactBodyByDXL;
                                                 notesMailItems.tempPath = tempPath;
-                                                notesMailItems.FolderName = tempFL.FullPath;
+                                                notesMailItems.FolderName = folder.FullPath;
                                                 notesMailItems.translate_cn_smtp = translate_cn_smtp;
                                                 notesMailItems.nscnList = nscnList;
-                                                string path = tempFL.FullPath;
+                                                string path = folder.FullPath;
 
                                                 // The folder path loses the source file path and
                                                 // every "(", ")" and "$". For example "($Inbox)"
@@ -939,10 +935,10 @@ namespace TorbeTo.projects.NSFConverter
                                                 if (!string.IsNullOrEmpty(path))
                                                 {
 
-                                                    string temp_folder_path11 = PathCombine(DestinationStoreName, path);
-                                                    temp_folder_path11 = temp_folder_path11.Replace("Top of Personal Folders" + @"\", "");
-                                                    temp_folder_path11 = temp_folder_path11.Replace("Top of Personal Folders" + @"\", "");
-                                                    if (!string.IsNullOrEmpty(temp_folder_path11))
+                                                    string targetFolderPath = PathCombine(DestinationStoreName, path);
+                                                    targetFolderPath = targetFolderPath.Replace("Top of Personal Folders" + @"\", "");
+                                                    targetFolderPath = targetFolderPath.Replace("Top of Personal Folders" + @"\", "");
+                                                    if (!string.IsNullOrEmpty(targetFolderPath))
                                                     {
                                                         if (cancel_process)
                                                         {
@@ -951,14 +947,13 @@ namespace TorbeTo.projects.NSFConverter
                                                         try
                                                         {
                                                             itemCount = 0; // default values
-                                                            foldername = tempFL.FullPath;
+                                                            foldername = folder.FullPath;
                                                             // A folder with no matching Notes view, or an empty
                                                             // one, keeps itemCount at 0. Its log row is still
                                                             // added, but nothing is imported.
-                                                            Domino.NotesView localView = CurrentSource.notesDatabase.GetView(tempFL.FullPath);
+                                                            Domino.NotesView localView = CurrentSource.notesDatabase.GetView(folder.FullPath);
                                                             if (localView != null)
                                                             {
-                                                                List<AttachmentList> tempA = new List<AttachmentList>();
                                                                 nvec = localView.AllEntries;
                                                                 if (nvec != null)
                                                                 {
@@ -1025,8 +1020,8 @@ namespace TorbeTo.projects.NSFConverter
                                                                         // The path is passed through getFolderPath again on
                                                                         // every retry. Mapping rules and store-root removal
                                                                         // are reapplied to the already rewritten value.
-                                                                        temp_folder_path11 = getFolderPath(temp_folder_path11);
-                                                                        o365_Lib.EWS_CurrentFolder = o365_Lib.InitFolderPathID(temp_folder_path11, "");
+                                                                        targetFolderPath = getFolderPath(targetFolderPath);
+                                                                        o365_Lib.EWS_CurrentFolder = o365_Lib.InitFolderPathID(targetFolderPath, "");
                                                                     }
                                                                     if (o365_Lib.EWS_CurrentFolder != null)
                                                                     {
@@ -1064,9 +1059,9 @@ namespace TorbeTo.projects.NSFConverter
                                                                     {
                                                                         try
                                                                         {
-                                                                            NotesViewEntry tempEN = nvec.GetNthEntry(b);
+                                                                            NotesViewEntry entry = nvec.GetNthEntry(b);
 
-                                                                            MapiMessage email = notesMailItems.CreateMapiMessage(tempEN);
+                                                                            MapiMessage email = notesMailItems.CreateMapiMessage(entry);
                                                                             if (email != null)
                                                                             {
                                                                                 String results = "";
@@ -1088,9 +1083,8 @@ namespace TorbeTo.projects.NSFConverter
                                                                                             {
                                                                                                 if (o365_Lib.EWS_ContactCurrentFolder != null)
                                                                                                 {
-                                                                                                    MapiContact new_email = new MapiContact();
-                                                                                                    new_email = (MapiContact)email.ToMapiMessageItem();
-                                                                                                    results = o365_Lib.ImportContactItems(o365_Lib.EWS_ContactCurrentFolder.Id, new_email);
+                                                                                                    MapiContact contact = (MapiContact)email.ToMapiMessageItem();
+                                                                                                    results = o365_Lib.ImportContactItems(o365_Lib.EWS_ContactCurrentFolder.Id, contact);
                                                                                                 }
 
                                                                                             }
@@ -1105,9 +1099,8 @@ namespace TorbeTo.projects.NSFConverter
                                                                                             {
                                                                                                 if (o365_Lib.EWS_CalendarCurrentFolder != null)
                                                                                                 {
-                                                                                                    MapiCalendar new_email = new MapiCalendar();
-                                                                                                    new_email = (MapiCalendar)email.ToMapiMessageItem();
-                                                                                                    results = o365_Lib.ImportAppointmentItems(o365_Lib.EWS_CalendarCurrentFolder.Id, new_email);
+                                                                                                    MapiCalendar appointment = (MapiCalendar)email.ToMapiMessageItem();
+                                                                                                    results = o365_Lib.ImportAppointmentItems(o365_Lib.EWS_CalendarCurrentFolder.Id, appointment);
                                                                                                 }
 
                                                                                             }
@@ -1122,9 +1115,8 @@ namespace TorbeTo.projects.NSFConverter
                                                                                             {
                                                                                                 if (o365_Lib.EWS_TaskCurrentFolder != null)
                                                                                                 {
-                                                                                                    MapiTask new_email = new MapiTask();
-                                                                                                    new_email = (MapiTask)email.ToMapiMessageItem();
-                                                                                                    results = o365_Lib.ImportTaskItems(o365_Lib.EWS_TaskCurrentFolder.Id, new_email);
+                                                                                                    MapiTask task = (MapiTask)email.ToMapiMessageItem();
+                                                                                                    results = o365_Lib.ImportTaskItems(o365_Lib.EWS_TaskCurrentFolder.Id, task);
                                                                                                 }
 
                                                                                             }
@@ -1139,9 +1131,8 @@ namespace TorbeTo.projects.NSFConverter
                                                                                             {
                                                                                                 if (o365_Lib.EWS_NotesCurrentFolder != null)
                                                                                                 {
-                                                                                                    MapiNote new_email = new MapiNote();
-                                                                                                    new_email = (MapiNote)email.ToMapiMessageItem();
-                                                                                                    results = o365_Lib.ImportStickyNoteItems(o365_Lib.EWS_NotesCurrentFolder.Id, new_email);
+                                                                                                    MapiNote note = (MapiNote)email.ToMapiMessageItem();
+                                                                                                    results = o365_Lib.ImportStickyNoteItems(o365_Lib.EWS_NotesCurrentFolder.Id, note);
                                                                                                 }
 
                                                                                             }
@@ -1377,27 +1368,27 @@ namespace TorbeTo.projects.NSFConverter
         }
 
 
-        private void _addMappingFolder(MappingFolderReplace items)
+        private void _addMappingFolder(MappingFolderReplace rule)
         {
             if (_mappingFolders == null)
             {
                 _mappingFolders = new List<MappingFolderReplace>();
             }
 
-            bool exit = false;
+            bool exists = false;
             foreach (MappingFolderReplace x in _mappingFolders)
             {
                 // The first rule for a given source wins. Rules edited earlier in the dialog are
                 // not replaced by rebuilt defaults.
-                if (x.source_folder == items.source_folder)
+                if (x.source_folder == rule.source_folder)
                 {
-                    exit = true;
+                    exists = true;
                     break;
                 }
             }
-            if (!exit)
+            if (!exists)
             {
-                _mappingFolders.Add(items);
+                _mappingFolders.Add(rule);
             }
 
         }
@@ -1421,11 +1412,11 @@ namespace TorbeTo.projects.NSFConverter
                 {
                     if (sourceFileListData != null)
                     {
-                        foreach (sourceFileList items in sourceFileListData)
+                        foreach (sourceFileList source in sourceFileListData)
                         {
-                            if (items.FolderList != null)
+                            if (source.FolderList != null)
                             {
-                                foreach (clsFolderList folderList in items.FolderList)
+                                foreach (clsFolderList folderList in source.FolderList)
                                 {
                                     try
                                     {
@@ -1438,8 +1429,8 @@ namespace TorbeTo.projects.NSFConverter
                                                     string folder_path = folderList.FullPath;
                                                     if (!string.IsNullOrEmpty(folder_path))
                                                     {
-                                                        string[] splitTemp2 = folder_path.Split('\\');
-                                                        foreach (string source_folder in splitTemp2)
+                                                        string[] segments = folder_path.Split('\\');
+                                                        foreach (string source_folder in segments)
                                                         {
                                                             if (!string.IsNullOrEmpty(source_folder))
                                                             {
@@ -1452,10 +1443,10 @@ namespace TorbeTo.projects.NSFConverter
                                                                 destination_folder = destination_folder.Replace(@"}", "");
                                                                 destination_folder = destination_folder.Replace(@"(", "");
                                                                 destination_folder = destination_folder.Replace(@")", "");
-                                                                MappingFolderReplace tempA = new MappingFolderReplace();
-                                                                tempA.source_folder = source_folder;
-                                                                tempA.destination_folder = destination_folder;
-                                                                _addMappingFolder(tempA);
+                                                                MappingFolderReplace rule = new MappingFolderReplace();
+                                                                rule.source_folder = source_folder;
+                                                                rule.destination_folder = destination_folder;
+                                                                _addMappingFolder(rule);
                                                             }
                                                         }
                                                     }
@@ -1476,23 +1467,23 @@ namespace TorbeTo.projects.NSFConverter
                 catch
                 {
                 }
-                FolderMappingReplace uploadMSGFiles = new FolderMappingReplace();
-                uploadMSGFiles._mappingFolders = _mappingFolders;
-                uploadMSGFiles.MappingPath = MappingPath;
-                uploadMSGFiles.StartPosition = FormStartPosition.CenterParent;
+                FolderMappingReplace mappingDialog = new FolderMappingReplace();
+                mappingDialog._mappingFolders = _mappingFolders;
+                mappingDialog.MappingPath = MappingPath;
+                mappingDialog.StartPosition = FormStartPosition.CenterParent;
                 // The dialog's list replaces the form's list, so edits made there take effect in
                 // getFolderPath.
-                uploadMSGFiles.FormClosed += (_, arg) =>
+                mappingDialog.FormClosed += (_, arg) =>
                 {
                     try
                     {
-                        _mappingFolders = uploadMSGFiles._mappingFolders;
+                        _mappingFolders = mappingDialog._mappingFolders;
                     }
                     catch
                     {
                     }
                 };
-                uploadMSGFiles.ShowDialog();
+                mappingDialog.ShowDialog();
             }
 
         }
