@@ -164,8 +164,7 @@ namespace TorbeTo.projects.NSFConverter
                 {
                     if (Received != null)
                     {
-                        List<string> extrs = ConvertToDisplayStringArray(Received);
-                        foreach (string tmp in extrs)
+                        foreach (string tmp in ConvertToDisplayStringArray(Received))
                         {
                             // Each Received value from the document becomes its own header, in
                             // document order.
@@ -260,14 +259,14 @@ namespace TorbeTo.projects.NSFConverter
                             // the catch, which returns the input.
                             if (ads1.Equals(ads2))
                             {
-                                string tmp22 = cn_address.Split('/')[0];
-                                tmp22 = tmp22.Replace("CN=", ""); tmp22 = tmp22.Replace("cn=", "");
+                                string commonName = cn_address.Split('/')[0];
+                                commonName = commonName.Replace("CN=", ""); commonName = commonName.Replace("cn=", "");
                                 if (String.IsNullOrEmpty(nscn.smtp_address) == false)
                                 {
-                                    ads = tmp22 + " <" + nscn.smtp_address + ">";
+                                    ads = commonName + " <" + nscn.smtp_address + ">";
                                     break;
                                 }
-                                ads = tmp22;
+                                ads = commonName;
                                 break;
                             }
                         }
@@ -488,14 +487,14 @@ namespace TorbeTo.projects.NSFConverter
                         {
                             // The top entity is taken as multipart only when its content type is
                             // exactly "multipart", compared without case.
-                            if (mimeentity.ContentType.ToLower().ToString() == "multipart")
+                            if (mimeentity.ContentType.ToLower() == "multipart")
                             {
                                 NotesMIMEEntity child = mimeentity.GetFirstChildEntity();
                                 while (child != null)
                                 {
                                     if (child.Encoding.ToString() == "ENC_BASE64")
                                     {
-                                        if (child.ContentSubType.ToLower().ToString() == "html")
+                                        if (child.ContentSubType.ToLower() == "html")
                                         {
                                             if (child.ContentAsText != null)
                                             {
@@ -504,7 +503,7 @@ namespace TorbeTo.projects.NSFConverter
                                         }
                                         else
                                         {
-                                            if (child.ContentSubType.ToLower().ToString() == "plain")
+                                            if (child.ContentSubType.ToLower() == "plain")
                                             {
                                                 if (child.ContentAsText != null)
                                                 {
@@ -517,7 +516,7 @@ namespace TorbeTo.projects.NSFConverter
                                     {
                                         if (child.ContentSubType != null)
                                         {
-                                            if (child.ContentSubType.ToLower().ToString() == "html")
+                                            if (child.ContentSubType.ToLower() == "html")
                                             {
                                                 if (child.ContentAsText != null)
                                                 {
@@ -528,7 +527,7 @@ namespace TorbeTo.projects.NSFConverter
                                             {
                                                 // A part whose subtype is "alternative" has its text
                                                 // added to both bodies.
-                                                if (child.ContentSubType.ToLower().ToString() == "alternative")
+                                                if (child.ContentSubType.ToLower() == "alternative")
                                                 {
                                                     if (child.ContentAsText != null)
                                                     {
@@ -538,7 +537,7 @@ namespace TorbeTo.projects.NSFConverter
                                                 }
                                                 else
                                                 {
-                                                    if (child.ContentSubType.ToLower().ToString() == "plain")
+                                                    if (child.ContentSubType.ToLower() == "plain")
                                                     {
                                                         if (child.ContentAsText != null)
                                                         {
@@ -576,7 +575,7 @@ namespace TorbeTo.projects.NSFConverter
                                 {
                                     try
                                     {
-                                        if (mimeentity.ContentSubType.ToLower().ToString() == "html")
+                                        if (mimeentity.ContentSubType.ToLower() == "html")
                                         {
                                             if (mimeentity.ContentAsText != null)
                                             {
@@ -585,7 +584,7 @@ namespace TorbeTo.projects.NSFConverter
                                         }
                                         else
                                         {
-                                            if (mimeentity.ContentSubType.ToLower().ToString() == "plain")
+                                            if (mimeentity.ContentSubType.ToLower() == "plain")
                                             {
                                                 if (mimeentity.ContentAsText != null)
                                                 {
@@ -605,7 +604,7 @@ namespace TorbeTo.projects.NSFConverter
                                     {
                                         if (mimeentity.ContentSubType != null)
                                         {
-                                            if (mimeentity.ContentSubType.ToLower().ToString() == "html")
+                                            if (mimeentity.ContentSubType.ToLower() == "html")
                                             {
                                                 if (mimeentity.ContentAsText != null)
                                                 {
@@ -614,7 +613,7 @@ namespace TorbeTo.projects.NSFConverter
                                             }
                                             else
                                             {
-                                                if (mimeentity.ContentSubType.ToLower().ToString() == "plain")
+                                                if (mimeentity.ContentSubType.ToLower() == "plain")
                                                 {
                                                     if (mimeentity.ContentAsText != null)
                                                     {
@@ -1113,8 +1112,7 @@ namespace TorbeTo.projects.NSFConverter
                 tempPath = Path.GetTempPath();
             }
 
-            string random_4 = GetFormNumber();
-            string appointmentMsgPath = PathCombine(tempPath, random_4 + ".msg");
+            string appointmentMsgPath = PathCombine(tempPath, GetFormNumber() + ".msg");
 
             MapiCalendar calendar = new MapiCalendar();
             try
@@ -1331,63 +1329,62 @@ namespace TorbeTo.projects.NSFConverter
         /// Maps Notes contact items onto MapiContact fields. Each field has its own try block, so
         /// one bad value does not stop the rest.
         /// </summary>
-        public MapiMessage CreateMapiContact(List<NItems> appointmentInfoData, NotesDocument document)
+        public MapiMessage CreateMapiContact(List<NItems> contactItems, NotesDocument document)
         {
             if (tempPath == "" || tempPath == null)
             {
                 tempPath = Path.GetTempPath();
             }
 
-            string random_4 = GetFormNumber();
-            string appointmentMsgPath = PathCombine(tempPath, random_4 + ".msg");
+            string contactMsgPath = PathCombine(tempPath, GetFormNumber() + ".msg");
 
             MapiContact contact = new MapiContact();
             if (contact != null)
             {
                 try
                 {
-                    string Body = getNItems(appointmentInfoData, "Body");
-                    string ShortName = getNItems(appointmentInfoData, "ShortName");
-                    string CompanyName = getNItems(appointmentInfoData, "CompanyName");
-                    string JobTitle = getNItems(appointmentInfoData, "JobTitle");
-                    string Department = getNItems(appointmentInfoData, "Department");
-                    string Location = getNItems(appointmentInfoData, "Location");
-                    string Comment = getNItems(appointmentInfoData, "Comment");
-                    string Spouse = getNItems(appointmentInfoData, "Spouse");
-                    string Children = getNItems(appointmentInfoData, "Children");
-                    string OfficePhoneNumber = getNItems(appointmentInfoData, "OfficePhoneNumber");
-                    string OfficeFAXPhoneNumber = getNItems(appointmentInfoData, "OfficeFAXPhoneNumber");
-                    string CellPhoneNumber = getNItems(appointmentInfoData, "CellPhoneNumber");
-                    string PhoneNumber_6 = getNItems(appointmentInfoData, "PhoneNumber_6");
-                    string PhoneNumber = getNItems(appointmentInfoData, "PhoneNumber");
-                    string HomeFAXPhoneNumber = getNItems(appointmentInfoData, "HomeFAXPhoneNumber");
-                    string WebSite = getNItems(appointmentInfoData, "WebSite");
-                    string OfficeZIP = getNItems(appointmentInfoData, "OfficeZIP");
-                    string OfficeCountry = getNItems(appointmentInfoData, "OfficeCountry");
-                    string Zip = getNItems(appointmentInfoData, "Zip");
-                    string country = getNItems(appointmentInfoData, "country");
-                    string Birthday = getNItems(appointmentInfoData, "Birthday");
-                    string Form = getNItems(appointmentInfoData, "Form");
-                    string HomeAddress = getNItems(appointmentInfoData, "HomeAddress");
-                    string FullName = getNItems(appointmentInfoData, "FullName");
-                    string MiscPhone1 = getNItems(appointmentInfoData, "MiscPhone1");
-                    string PersPager = getNItems(appointmentInfoData, "PersPager");
-                    string Anniversary = getNItems(appointmentInfoData, "Anniversary");
-                    string Title = getNItems(appointmentInfoData, "Title");
-                    string Suffix = getNItems(appointmentInfoData, "Suffix");
-                    string OfficeStreetAddress = getNItems(appointmentInfoData, "OfficeStreetAddress");
-                    string OfficeCity = getNItems(appointmentInfoData, "OfficeCity");
-                    string OfficeState = getNItems(appointmentInfoData, "OfficeState");
-                    string StreetAddress = getNItems(appointmentInfoData, "StreetAddress");
-                    string City = getNItems(appointmentInfoData, "City");
-                    string State = getNItems(appointmentInfoData, "State");
-                    string FirstName = getNItems(appointmentInfoData, "FirstName");
-                    string MiddleInitial = getNItems(appointmentInfoData, "MiddleInitial");
-                    string LastName = getNItems(appointmentInfoData, "LastName");
-                    string MailAddress = getNItems(appointmentInfoData, "MailAddress");
-                    string InternetAddress = getNItems(appointmentInfoData, "InternetAddress");
-                    string BusinessAddress = getNItems(appointmentInfoData, "BusinessAddress");
-                    string Work1Email = getNItems(appointmentInfoData, "Work1Email");
+                    string Body = getNItems(contactItems, "Body");
+                    string ShortName = getNItems(contactItems, "ShortName");
+                    string CompanyName = getNItems(contactItems, "CompanyName");
+                    string JobTitle = getNItems(contactItems, "JobTitle");
+                    string Department = getNItems(contactItems, "Department");
+                    string Location = getNItems(contactItems, "Location");
+                    string Comment = getNItems(contactItems, "Comment");
+                    string Spouse = getNItems(contactItems, "Spouse");
+                    string Children = getNItems(contactItems, "Children");
+                    string OfficePhoneNumber = getNItems(contactItems, "OfficePhoneNumber");
+                    string OfficeFAXPhoneNumber = getNItems(contactItems, "OfficeFAXPhoneNumber");
+                    string CellPhoneNumber = getNItems(contactItems, "CellPhoneNumber");
+                    string PhoneNumber_6 = getNItems(contactItems, "PhoneNumber_6");
+                    string PhoneNumber = getNItems(contactItems, "PhoneNumber");
+                    string HomeFAXPhoneNumber = getNItems(contactItems, "HomeFAXPhoneNumber");
+                    string WebSite = getNItems(contactItems, "WebSite");
+                    string OfficeZIP = getNItems(contactItems, "OfficeZIP");
+                    string OfficeCountry = getNItems(contactItems, "OfficeCountry");
+                    string Zip = getNItems(contactItems, "Zip");
+                    string country = getNItems(contactItems, "country");
+                    string Birthday = getNItems(contactItems, "Birthday");
+                    string Form = getNItems(contactItems, "Form");
+                    string HomeAddress = getNItems(contactItems, "HomeAddress");
+                    string FullName = getNItems(contactItems, "FullName");
+                    string MiscPhone1 = getNItems(contactItems, "MiscPhone1");
+                    string PersPager = getNItems(contactItems, "PersPager");
+                    string Anniversary = getNItems(contactItems, "Anniversary");
+                    string Title = getNItems(contactItems, "Title");
+                    string Suffix = getNItems(contactItems, "Suffix");
+                    string OfficeStreetAddress = getNItems(contactItems, "OfficeStreetAddress");
+                    string OfficeCity = getNItems(contactItems, "OfficeCity");
+                    string OfficeState = getNItems(contactItems, "OfficeState");
+                    string StreetAddress = getNItems(contactItems, "StreetAddress");
+                    string City = getNItems(contactItems, "City");
+                    string State = getNItems(contactItems, "State");
+                    string FirstName = getNItems(contactItems, "FirstName");
+                    string MiddleInitial = getNItems(contactItems, "MiddleInitial");
+                    string LastName = getNItems(contactItems, "LastName");
+                    string MailAddress = getNItems(contactItems, "MailAddress");
+                    string InternetAddress = getNItems(contactItems, "InternetAddress");
+                    string BusinessAddress = getNItems(contactItems, "BusinessAddress");
+                    string Work1Email = getNItems(contactItems, "Work1Email");
 
                     try
                     {
@@ -1954,8 +1951,8 @@ namespace TorbeTo.projects.NSFConverter
             {
                 // Save and reload failures give null. The caller checks for null before setting
                 // the sender and message class.
-                contact.Save(appointmentMsgPath, ContactSaveFormat.Msg);
-                return MapiMessage.FromFile(appointmentMsgPath);
+                contact.Save(contactMsgPath, ContactSaveFormat.Msg);
+                return MapiMessage.FromFile(contactMsgPath);
             }
             catch
             {
@@ -1967,56 +1964,55 @@ namespace TorbeTo.projects.NSFConverter
         /// Builds a task with due date, start date, subject, body and recipients, saved and
         /// reloaded like the appointment.
         /// </summary>
-        public MapiMessage CreateMapiTask(List<NItems> appointmentInfoData, NotesDocument document)
+        public MapiMessage CreateMapiTask(List<NItems> taskItems, NotesDocument document)
         {
             if (tempPath == "" || tempPath == null)
             {
                 tempPath = Path.GetTempPath();
             }
 
-            string random_4 = GetFormNumber();
-            string appointmentMsgPath = PathCombine(tempPath, random_4 + ".msg");
+            string taskMsgPath = PathCombine(tempPath, GetFormNumber() + ".msg");
 
-            MapiTask contact = new MapiTask();
-            if (contact != null)
+            MapiTask task = new MapiTask();
+            if (task != null)
             {
                 try
                 {
-                    string DueDate = getNItems(appointmentInfoData, "DueDate");
-                    string StartDate = getNItems(appointmentInfoData, "StartDate");
+                    string DueDate = getNItems(taskItems, "DueDate");
+                    string StartDate = getNItems(taskItems, "StartDate");
 
-                    string TaskSubject = getNItems(appointmentInfoData, "Subject");
-                    string Body = getNItems(appointmentInfoData, "Body");
+                    string TaskSubject = getNItems(taskItems, "Subject");
+                    string Body = getNItems(taskItems, "Body");
 
                     if (String.IsNullOrEmpty(DueDate) == false)
                     {
-                        contact.DueDate = convertStringToDateTime(DueDate);
+                        task.DueDate = convertStringToDateTime(DueDate);
                     }
 
                     if (String.IsNullOrEmpty(StartDate) == false)
                     {
-                        contact.StartDate = convertStringToDateTime(StartDate);
+                        task.StartDate = convertStringToDateTime(StartDate);
                     }
 
                     if (String.IsNullOrEmpty(TaskSubject) == false)
                     {
-                        contact.Subject = TaskSubject;
+                        task.Subject = TaskSubject;
                     }
 
                     if (String.IsNullOrEmpty(Body) == false)
                     {
-                        contact.Body = Body;
+                        task.Body = Body;
                     }
 
                     try
                     {
                         foreach (NSFEmailAddress participants in GetNSFEMails(document.GetItemValue("SendTo")))
                         {
-                            contact.Recipients.Add(participants.Address, participants.Name, MapiRecipientType.MAPI_TO);
+                            task.Recipients.Add(participants.Address, participants.Name, MapiRecipientType.MAPI_TO);
                         }
                         foreach (NSFEmailAddress participants in GetNSFEMails(document.GetItemValue("SMTPOriginator")))
                         {
-                            contact.Recipients.Add(participants.Address, participants.Name, MapiRecipientType.MAPI_CC);
+                            task.Recipients.Add(participants.Address, participants.Name, MapiRecipientType.MAPI_CC);
                         }
                     }
                     catch
@@ -2032,8 +2028,8 @@ namespace TorbeTo.projects.NSFConverter
 
             }
             // Unlike the contact path, a failed save here propagates to the caller.
-            contact.Save(appointmentMsgPath, TaskSaveFormat.Msg);
-            return MapiMessage.FromFile(appointmentMsgPath);
+            task.Save(taskMsgPath, TaskSaveFormat.Msg);
+            return MapiMessage.FromFile(taskMsgPath);
         }
 
         public string FixBase64ForImage(string Image)
@@ -2053,8 +2049,7 @@ namespace TorbeTo.projects.NSFConverter
         public Stream Base64ToImageStream(string base64String)
         {
             byte[] bytes = Convert.FromBase64String(FixBase64ForImage(base64String));
-            MemoryStream ms = new MemoryStream(bytes, 0, bytes.Length);
-            return ms;
+            return new MemoryStream(bytes, 0, bytes.Length);
         }
 
         /// <summary>
@@ -2068,7 +2063,7 @@ namespace TorbeTo.projects.NSFConverter
             // linked resource. Tags without a "type;base64," part are left untouched.
             foreach (System.Text.RegularExpressions.Match m in System.Text.RegularExpressions.Regex.Matches(content, @"<img(?<value>.*?)>"))
             {
-                String tmprandom = GetFormNumber();
+                String contentId = GetFormNumber();
                 String imgTag = m.Groups["value"].Value;
                 string type = System.Text.RegularExpressions.Regex.Match(imgTag, @":(?<type>.*?);base64,").Groups["type"].Value;
                 // The payload ends at the first double quote. Single-quoted src attributes do not
@@ -2077,16 +2072,16 @@ namespace TorbeTo.projects.NSFConverter
 
                 if (!String.IsNullOrEmpty(type) && !String.IsNullOrEmpty(base64))
                 {
-                    string replace = " src=\"cid:" + tmprandom + "\"";
+                    string replace = " src=\"cid:" + contentId + "\"";
                     // Replaces every occurrence of the whole tag interior, so identical images
                     // share the first generated content id. A resource is still added for each
                     // match.
                     content = content.Replace(imgTag, replace);
-                    LinkedResource image_1 = new LinkedResource(Base64ToImageStream(base64), new Aspose.Email.Mime.ContentType(type))
+                    LinkedResource linkedImage = new LinkedResource(Base64ToImageStream(base64), new Aspose.Email.Mime.ContentType(type))
                     {
-                        ContentId = tmprandom
+                        ContentId = contentId
                     };
-                    attachments.Add(image_1);
+                    attachments.Add(linkedImage);
                 }
             }
 
@@ -2114,13 +2109,11 @@ namespace TorbeTo.projects.NSFConverter
             }
 
             MapiMessage msg = new MapiMessage();
-            string random_4 = GetFormNumber();
-            string appointmentMsgPath = "";
-            appointmentMsgPath = PathCombine(tempPath, random_4 + ".eml");
+            string emlPath = PathCombine(tempPath, GetFormNumber() + ".eml");
 
             NSFMessageBody nsfMessageBody = null;
             MailMessage newmessage = null;
-            object createdate = null;
+            object receivedItems = null;
             List<NSFEmailAddress> NSFEmailAddress_Sender = null;
             List<NSFEmailAddress> NSFEmailAddress_Recipient = null;
             List<NSFEmailAddress> NSFEmailAddress_CC = null;
@@ -2214,7 +2207,7 @@ namespace TorbeTo.projects.NSFConverter
 
                     try
                     {
-                        createdate = doc.GetReceivedItemText();
+                        receivedItems = doc.GetReceivedItemText();
                     }
                     catch
                     {
@@ -2222,7 +2215,7 @@ namespace TorbeTo.projects.NSFConverter
                     }
                     // The header part of the message is built as an .eml file first, then loaded
                     // back below as a MailMessage to receive the body.
-                    createeml(appointmentMsgPath, NSFEmailAddress_Sender, NSFEmailAddress_Recipient, NSFEmailAddress_BCC, NSFEmailAddress_CC, deliveryDate, subject, createdate);
+                    createeml(emlPath, NSFEmailAddress_Sender, NSFEmailAddress_Recipient, NSFEmailAddress_BCC, NSFEmailAddress_CC, deliveryDate, subject, receivedItems);
                 }
                 //extract embedded file
                 if (doc.HasEmbedded)
@@ -2288,9 +2281,9 @@ namespace TorbeTo.projects.NSFConverter
                     }
                 }
 
-                if (File.Exists(appointmentMsgPath))
+                if (File.Exists(emlPath))
                 {
-                    newmessage = MailMessage.Load(appointmentMsgPath);
+                    newmessage = MailMessage.Load(emlPath);
                     if (newmessage != null)
                     {
                         if (FolderName.IndexOf("Contact") != -1)
@@ -2310,8 +2303,7 @@ namespace TorbeTo.projects.NSFConverter
                             if (importtoGmail)
                             {
                                 newmessage.IsBodyHtml = true;
-                                AlternateView plainView_1 = ContentToAlternateView(messages);
-                                newmessage.AlternateViews.Add(plainView_1);
+                                newmessage.AlternateViews.Add(ContentToAlternateView(messages));
                             }
                             else
                             {
@@ -2352,8 +2344,7 @@ namespace TorbeTo.projects.NSFConverter
                             if (importtoGmail)
                             {
                                 newmessage.IsBodyHtml = true;
-                                AlternateView plainView_1 = ContentToAlternateView(messages);
-                                newmessage.AlternateViews.Add(plainView_1);
+                                newmessage.AlternateViews.Add(ContentToAlternateView(messages));
                             }
                             else
                             {
@@ -2383,8 +2374,7 @@ namespace TorbeTo.projects.NSFConverter
                             if (importtoGmail)
                             {
                                 newmessage.IsBodyHtml = true;
-                                AlternateView plainView_1 = ContentToAlternateView(messages);
-                                newmessage.AlternateViews.Add(plainView_1);
+                                newmessage.AlternateViews.Add(ContentToAlternateView(messages));
                             }
                             else
                             {
@@ -2419,8 +2409,7 @@ namespace TorbeTo.projects.NSFConverter
                             if (importtoGmail)
                             {
                                 newmessage.IsBodyHtml = true;
-                                AlternateView plainView_1 = ContentToAlternateView(messages);
-                                newmessage.AlternateViews.Add(plainView_1);
+                                newmessage.AlternateViews.Add(ContentToAlternateView(messages));
                             }
                             else
                             {
@@ -2437,8 +2426,7 @@ namespace TorbeTo.projects.NSFConverter
                                     if (importtoGmail)
                                     {
                                         newmessage.IsBodyHtml = true;
-                                        AlternateView plainView_1 = ContentToAlternateView(nsfMessageBody.HTMLBody);
-                                        newmessage.AlternateViews.Add(plainView_1);
+                                        newmessage.AlternateViews.Add(ContentToAlternateView(nsfMessageBody.HTMLBody));
                                     }
                                     else
                                     {
@@ -2520,13 +2508,11 @@ namespace TorbeTo.projects.NSFConverter
                 tempPath = Path.GetTempPath();
             }
 
-            MapiMessage msgredemption = new MapiMessage();
-            string random_4 = GetFormNumber();
-            string appointmentMsgPath = "";
-            appointmentMsgPath = PathCombine(tempPath, random_4 + ".eml");
+            MapiMessage mapiMessage = new MapiMessage();
+            string emlPath = PathCombine(tempPath, GetFormNumber() + ".eml");
 
             MailMessage newmessage = null;
-            object createdate = null;
+            object receivedItems = null;
             List<NSFEmailAddress> NSFEmailAddress_Sender = null;
             List<NSFEmailAddress> NSFEmailAddress_Recipient = null;
             List<NSFEmailAddress> NSFEmailAddress_CC = null;
@@ -2631,13 +2617,13 @@ namespace TorbeTo.projects.NSFConverter
                         }
                         try
                         {
-                            createdate = doc.GetReceivedItemText();
+                            receivedItems = doc.GetReceivedItemText();
                         }
                         catch
                         {
 
                         }
-                        createeml(appointmentMsgPath, NSFEmailAddress_Sender, NSFEmailAddress_Recipient, NSFEmailAddress_BCC, NSFEmailAddress_CC, deliveryDate, subject, createdate);
+                        createeml(emlPath, NSFEmailAddress_Sender, NSFEmailAddress_Recipient, NSFEmailAddress_BCC, NSFEmailAddress_CC, deliveryDate, subject, receivedItems);
                         if (msg != null)
                         {
                             // The attachment flag is stored as the text "True" or "False", from
@@ -2687,17 +2673,17 @@ namespace TorbeTo.projects.NSFConverter
                         }
                     }
 
-                    if (File.Exists(appointmentMsgPath))
+                    if (File.Exists(emlPath))
                     {
-                        newmessage = MailMessage.Load(appointmentMsgPath);
+                        newmessage = MailMessage.Load(emlPath);
                         if (newmessage != null)
                         {
                             // The returned message is always classed as IPM.Note, whatever szTYPE
                             // was set to.
-                            msgredemption = MapiMessage.FromMailMessage(newmessage);
-                            msgredemption.MessageClass = "IPM.Note";
-                            msgredemption.DeliveryTime = newmessage.Date;
-                            msgredemption.ClientSubmitTime = newmessage.Date;
+                            mapiMessage = MapiMessage.FromMailMessage(newmessage);
+                            mapiMessage.MessageClass = "IPM.Note";
+                            mapiMessage.DeliveryTime = newmessage.Date;
+                            mapiMessage.ClientSubmitTime = newmessage.Date;
                         }
                     }
                 }
@@ -2706,7 +2692,7 @@ namespace TorbeTo.projects.NSFConverter
 
                 }
             }
-            return msgredemption;
+            return mapiMessage;
         }
     }
 }
