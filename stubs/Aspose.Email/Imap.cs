@@ -1,4 +1,4 @@
-// Stand-in for the mail library's IMAP client, on MailKit. Each call connects and logs in when needed.
+// Stand-in for Aspose.Email's IMAP client, on MailKit. Each call connects and logs in when needed.
 using System.Collections.Generic;
 using System.Linq;
 using MailKit;

@@ -1,4 +1,4 @@
-// Stand-in for the mail library's message classes: MailMessage and the header-only Mime writer, on MimeKit.
+// Stand-in for Aspose.Email's message classes: MailMessage and the header-only Mime writer, on MimeKit.
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -1,4 +1,4 @@
-// Stand-in for the mail library's MAPI items, on MimeKit. A "Msg" file here is an .eml whose
+// Stand-in for Aspose.Email's MAPI items, on MimeKit. A "Msg" file here is an .eml whose
 // last part (application/x-mapi-item) holds the typed item as XML; MapiMessage.FromFile reads it back.
 using System;
 using System.Collections.Generic;
