@@ -81,7 +81,7 @@ namespace ixrenix_comman_api
         private static MessageBody Body(string html, string text) =>
             !string.IsNullOrEmpty(html) ? new MessageBody(BodyType.HTML, html) : text != null ? new MessageBody(BodyType.Text, text) : null;
 
-        private static DateTime? Date(DateTime d) => d > DateTime.MinValue ? d : (DateTime?)null;
+        private static DateTime? Date(DateTime d) => d > DateTime.MinValue ? d : null;
 
         /// <summary>The message goes in as its MIME content (headers, bodies, attachments).</summary>
         public string ImportMailItems(FolderId folderId, MapiMessage message)
@@ -105,7 +105,7 @@ namespace ixrenix_comman_api
         {
             return Run(() =>
             {
-                var k = new Contact(exservices)
+                var contact = new Contact(exservices)
                 {
                     Subject = c.Subject,
                     GivenName = c.NameInfo.GivenName,
@@ -120,26 +120,26 @@ namespace ixrenix_comman_api
                     WeddingAnniversary = Date(c.Events.WeddingAnniversary),
                     Body = Body(c.BodyHtml, c.Body)
                 };
-                string name = string.Join(" ", new[] { k.GivenName, k.Surname }.Where(s => !string.IsNullOrEmpty(s)));
-                k.DisplayName = name != "" ? name : c.Subject;
-                if (c.PersonalInfo.Children != null && c.PersonalInfo.Children.Length > 0) k.Children = new StringList(c.PersonalInfo.Children);
+                string name = string.Join(" ", new[] { contact.GivenName, contact.Surname }.Where(s => !string.IsNullOrEmpty(s)));
+                contact.DisplayName = name != "" ? name : c.Subject;
+                if (c.PersonalInfo.Children != null && c.PersonalInfo.Children.Length > 0) contact.Children = new StringList(c.PersonalInfo.Children);
                 var mails = new[] { c.ElectronicAddresses.Email1, c.ElectronicAddresses.Email2, c.ElectronicAddresses.Email3 };
                 for (int i = 0; i < 3; i++)
-                    if (!string.IsNullOrEmpty(mails[i]?.EmailAddress)) k.EmailAddresses[(EmailAddressKey)i] = new EmailAddress(mails[i].DisplayName, mails[i].EmailAddress);
+                    if (!string.IsNullOrEmpty(mails[i]?.EmailAddress)) contact.EmailAddresses[(EmailAddressKey)i] = new EmailAddress(mails[i].DisplayName, mails[i].EmailAddress);
                 var t = c.Telephones;
                 foreach (var p in new[] { (PhoneNumberKey.BusinessPhone, t.BusinessTelephoneNumber), (PhoneNumberKey.BusinessPhone2, t.Business2TelephoneNumber),
                     (PhoneNumberKey.HomePhone, t.HomeTelephoneNumber), (PhoneNumberKey.CarPhone, t.CarTelephoneNumber), (PhoneNumberKey.Pager, t.PagerTelephoneNumber),
                     (PhoneNumberKey.TtyTddPhone, t.TtyTddPhoneNumber), (PhoneNumberKey.BusinessFax, c.ElectronicAddresses.BusinessFax?.FaxNumber),
                     (PhoneNumberKey.HomeFax, c.ElectronicAddresses.HomeFax?.FaxNumber) })
-                    if (!string.IsNullOrEmpty(p.Item2)) k.PhoneNumbers[p.Item1] = p.Item2;
+                    if (!string.IsNullOrEmpty(p.Item2)) contact.PhoneNumbers[p.Item1] = p.Item2;
                 var a = c.PhysicalAddresses;
                 foreach (var p in new[] { (PhysicalAddressKey.Home, a.HomeAddress), (PhysicalAddressKey.Business, a.WorkAddress), (PhysicalAddressKey.Other, a.OtherAddress) })
                 {
                     var x = p.Item2;
                     if (x == null || new[] { x.Address, x.Street, x.City, x.StateOrProvince, x.PostalCode, x.Country }.All(string.IsNullOrEmpty)) continue;
-                    k.PhysicalAddresses[p.Item1] = new PhysicalAddressEntry { Street = string.IsNullOrEmpty(x.Street) ? x.Address : x.Street, City = x.City, State = x.StateOrProvince, PostalCode = x.PostalCode, CountryOrRegion = x.Country };
+                    contact.PhysicalAddresses[p.Item1] = new PhysicalAddressEntry { Street = string.IsNullOrEmpty(x.Street) ? x.Address : x.Street, City = x.City, State = x.StateOrProvince, PostalCode = x.PostalCode, CountryOrRegion = x.Country };
                 }
-                k.Save(folderId);
+                contact.Save(folderId);
             });
         }
 

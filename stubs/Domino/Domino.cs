@@ -101,7 +101,7 @@ namespace Domino
         public object GetReceivedItemText() => items.Where(i => i.Name.Equals("Received", StringComparison.OrdinalIgnoreCase)).SelectMany(i => i.ValueArray()).ToArray();
         public NotesEmbeddedObject GetAttachment(string pFilename)
         {
-            var f = items.Where(i => i.Name == "$FILE").Select(i => i.X["file"]).FirstOrDefault(e => e != null && e.GetAttribute("name") == pFilename);
+            var f = items.Where(i => i.Name == "$FILE").Select(i => i.Element["file"]).FirstOrDefault(e => e != null && e.GetAttribute("name") == pFilename);
             return f == null ? null : new NotesEmbeddedObject { data = Convert.FromBase64String(f.InnerText) };
         }
         public void CopyAllItems(NotesDocument pIDoc, bool bReplace = false)
@@ -119,31 +119,31 @@ namespace Domino
 
     public class NotesItem
     {
-        internal XmlElement X;
-        internal NotesItem(XmlElement x) { X = x; }
-        public string Name => X.GetAttribute("name");
+        internal XmlElement Element;
+        internal NotesItem(XmlElement x) { Element = x; }
+        public string Name => Element.GetAttribute("name");
 
         // Rich text and MIME items give their text as one string; other items an object[] of values.
         public object Values
         {
             get
             {
-                if (X["richtext"] != null) return X["richtext"].InnerText.Trim();
+                if (Element["richtext"] != null) return Element["richtext"].InnerText.Trim();
                 var m = GetMIMEEntity();
-                return m != null ? m.PlainText() : (object)ValueArray();
+                return m != null ? m.PlainText() : ValueArray();
             }
         }
 
         internal object[] ValueArray()
         {
-            if (X["richtext"] != null || X["mime"] != null) return new object[] { Values };
-            return X.ChildNodes.OfType<XmlElement>().Select(e =>
+            if (Element["richtext"] != null || Element["mime"] != null) return new object[] { Values };
+            return Element.ChildNodes.OfType<XmlElement>().Select(e =>
                 e.Name == "datetime" ? DateTime.Parse(e.InnerText, CultureInfo.InvariantCulture)
                 : e.Name == "number" ? double.Parse(e.InnerText, CultureInfo.InvariantCulture)
                 : e.Name == "file" ? e.GetAttribute("name") : (object)e.InnerText).ToArray();
         }
 
-        public NotesMIMEEntity GetMIMEEntity() => NotesMIMEEntity.Of(X["mime"]);
+        public NotesMIMEEntity GetMIMEEntity() => NotesMIMEEntity.Of(Element["mime"]);
     }
 
     public class NotesMIMEEntity
@@ -201,6 +201,6 @@ namespace Domino
         // The document's items in the database file's own form, inside a DXL document element.
         public string Export(NotesDocument doc) =>
             "<?xml version='1.0' encoding='utf-8'?>\n<document xmlns='http://www.lotus.com/dxl' unid='" + doc.UniversalID + "'>\n"
-            + string.Join("\n", doc.items.Select(i => i.X.OuterXml)) + "\n</document>\n";
+            + string.Join("\n", doc.items.Select(i => i.Element.OuterXml)) + "\n</document>\n";
     }
 }
