@@ -364,24 +364,23 @@ namespace TorbeTo
                 metroTabControl1.SelectedTab = metroTabPage1;
                 if (File.Exists(settingsfile))
                 {
-                    string[] array = File.ReadAllLines(settingsfile);
-                    foreach (string text in array)
+                    foreach (string line in File.ReadAllLines(settingsfile))
                     {
-                        if (!string.IsNullOrEmpty(text))
+                        if (!string.IsNullOrEmpty(line))
                         {
-                            if (text.Contains(StringLiterals.Get(6622)))
+                            if (line.Contains(StringLiterals.Get(6622)))
                             {
-                                guna2TextBox1.Text = text.Replace(StringLiterals.Get(6636), "").Trim();
-                                guna2TextBox5.Text = text.Replace(StringLiterals.Get(6636), "").Trim();
+                                guna2TextBox1.Text = line.Replace(StringLiterals.Get(6636), "").Trim();
+                                guna2TextBox5.Text = line.Replace(StringLiterals.Get(6636), "").Trim();
                             }
-                            if (text.Contains(StringLiterals.Get(6654)))
+                            if (line.Contains(StringLiterals.Get(6654)))
                             {
-                                guna2TextBox2.Text = Encoding.UTF8.GetString(ProtectedData.Unprotect(Convert.FromBase64String(text.Replace(StringLiterals.Get(6674), "").Trim()), null, DataProtectionScope.CurrentUser));
+                                guna2TextBox2.Text = Encoding.UTF8.GetString(ProtectedData.Unprotect(Convert.FromBase64String(line.Replace(StringLiterals.Get(6674), "").Trim()), null, DataProtectionScope.CurrentUser));
                                 guna2TextBox6.Text = guna2TextBox2.Text;
                             }
-                            if (text.Contains(StringLiterals.Get(6698)))
+                            if (line.Contains(StringLiterals.Get(6698)))
                             {
-                                guna2TextBox4.Text = text.Replace(StringLiterals.Get(6714), "").Trim();
+                                guna2TextBox4.Text = line.Replace(StringLiterals.Get(6714), "").Trim();
                                 if (!string.IsNullOrEmpty(guna2TextBox4.Text))
                                 {
                                     guna2RadioButton2.Checked = true;
@@ -393,17 +392,17 @@ namespace TorbeTo
                                     isOffice365 = true;
                                 }
                             }
-                            if (text.Contains(StringLiterals.Get(6734)))
+                            if (line.Contains(StringLiterals.Get(6734)))
                             {
-                                metroTextBox4.Text = text.Replace(StringLiterals.Get(6754), "").Trim();
+                                metroTextBox4.Text = line.Replace(StringLiterals.Get(6754), "").Trim();
                                 if (!string.IsNullOrEmpty(metroTextBox4.Text))
                                 {
                                     metroTabControl1.SelectedTab = metroTabPage2;
                                 }
                             }
-                            if (text.Contains(StringLiterals.Get(6778)))
+                            if (line.Contains(StringLiterals.Get(6778)))
                             {
-                                metroTextBox7.Text = text.Replace(StringLiterals.Get(6798), "").Trim();
+                                metroTextBox7.Text = line.Replace(StringLiterals.Get(6798), "").Trim();
                             }
                         }
                     }
@@ -466,10 +465,10 @@ namespace TorbeTo
                         connecting_thread = true;
                         try
                         {
-                            string text = "";
-                            text = text + StringLiterals.Get(6636) + username + Environment.NewLine;
-                            text = text + StringLiterals.Get(6674) + Convert.ToBase64String(ProtectedData.Protect(Encoding.UTF8.GetBytes(password), null, DataProtectionScope.CurrentUser)) + Environment.NewLine;
-                            File.WriteAllText(settingsfile, text);
+                            string settingsText = "";
+                            settingsText = settingsText + StringLiterals.Get(6636) + username + Environment.NewLine;
+                            settingsText = settingsText + StringLiterals.Get(6674) + Convert.ToBase64String(ProtectedData.Protect(Encoding.UTF8.GetBytes(password), null, DataProtectionScope.CurrentUser)) + Environment.NewLine;
+                            File.WriteAllText(settingsfile, settingsText);
                         }
                         catch
                         {
@@ -489,36 +488,36 @@ namespace TorbeTo
                     exservices.Credentials = new WebCredentials(username, password);
                     exservices.Url = new Uri(StringLiterals.Get(6920) + domain_name + StringLiterals.Get(6940));
                     Mailbox item2 = new Mailbox(username);
-                    FolderView view2 = new FolderView(int.MaxValue);
+                    FolderView view = new FolderView(int.MaxValue);
                     try
                     {
-                        exservices.FindFolders(WellKnownFolderName.MsgFolderRoot, view2);
+                        exservices.FindFolders(WellKnownFolderName.MsgFolderRoot, view);
                         connecting_thread = true;
                         try
                         {
-                            string text2 = "";
-                            text2 = text2 + StringLiterals.Get(6636) + username + Environment.NewLine;
-                            text2 = text2 + StringLiterals.Get(6674) + Convert.ToBase64String(ProtectedData.Protect(Encoding.UTF8.GetBytes(password), null, DataProtectionScope.CurrentUser)) + Environment.NewLine;
-                            text2 = text2 + StringLiterals.Get(6714) + domain_name + Environment.NewLine;
-                            File.WriteAllText(settingsfile, text2);
+                            string settingsText = "";
+                            settingsText = settingsText + StringLiterals.Get(6636) + username + Environment.NewLine;
+                            settingsText = settingsText + StringLiterals.Get(6674) + Convert.ToBase64String(ProtectedData.Protect(Encoding.UTF8.GetBytes(password), null, DataProtectionScope.CurrentUser)) + Environment.NewLine;
+                            settingsText = settingsText + StringLiterals.Get(6714) + domain_name + Environment.NewLine;
+                            File.WriteAllText(settingsfile, settingsText);
                         }
                         catch
                         {
                         }
                     }
-                    catch (Exception ex2)
+                    catch (Exception ex)
                     {
-                        errormessage = ex2.Message;
+                        errormessage = ex.Message;
                         connecting_thread = false;
-                        System.Windows.Forms.MessageBox.Show(ex2.Message);
+                        System.Windows.Forms.MessageBox.Show(ex.Message);
                     }
                 }
             }
-            catch (Exception ex3)
+            catch (Exception ex)
             {
-                errormessage = ex3.Message;
+                errormessage = ex.Message;
                 connecting_thread = false;
-                System.Windows.Forms.MessageBox.Show(ex3.Message);
+                System.Windows.Forms.MessageBox.Show(ex.Message);
             }
         }
 
@@ -554,8 +553,7 @@ namespace TorbeTo
                 {
                     if (item.Contact.Alias != null)
                     {
-                        string address = item.Mailbox.Address;
-                        AddEmailLocally(address);
+                        AddEmailLocally(item.Mailbox.Address);
                     }
                 }
             }
@@ -570,8 +568,7 @@ namespace TorbeTo
                 {
                     InitializeServerCertificateValidationCallback();
                     SecureString secureString = new SecureString();
-                    string text = password;
-                    foreach (char c in text)
+                    foreach (char c in password)
                     {
                         secureString.AppendChar(c);
                     }
@@ -584,9 +581,7 @@ namespace TorbeTo
                     }
                     else
                     {
-                        string uriString = StringLiterals.Get(7226) + domain_name + StringLiterals.Get(7244);
-                        string appPartName = StringLiterals.Get(7106);
-                        wSManConnectionInfo = new WSManConnectionInfo(new Uri(uriString), appPartName, credential);
+                        wSManConnectionInfo = new WSManConnectionInfo(new Uri(StringLiterals.Get(7226) + domain_name + StringLiterals.Get(7244)), StringLiterals.Get(7106), credential);
                         wSManConnectionInfo.AuthenticationMechanism = AuthenticationMechanism.Kerberos;
                     }
                     if (!Office365Drect)
@@ -602,17 +597,15 @@ namespace TorbeTo
                     command.Parameters.Add(StringLiterals.Get(7310), StringLiterals.Get(7334));
                     Pipeline pipeline = runspace.CreatePipeline();
                     pipeline.Commands.Add(command);
-                    foreach (PSObject item2 in pipeline.Invoke())
+                    foreach (PSObject mailboxObject in pipeline.Invoke())
                     {
                         if (Office365Drect)
                         {
-                            string address2 = item2.Members[StringLiterals.Get(7356)].Value.ToString();
-                            AddEmailLocally(address2);
+                            AddEmailLocally(mailboxObject.Members[StringLiterals.Get(7356)].Value.ToString());
                         }
                         else
                         {
-                            string address3 = item2.Members[StringLiterals.Get(7398)].Value.ToString();
-                            AddEmailLocally(address3);
+                            AddEmailLocally(mailboxObject.Members[StringLiterals.Get(7398)].Value.ToString());
                         }
                     }
                     pipeline.Runspace.Close();
@@ -621,9 +614,9 @@ namespace TorbeTo
                     pipeline.Dispose();
                 }
             }
-            catch (Exception ex2)
+            catch (Exception ex)
             {
-                errormessage = ex2.Message;
+                errormessage = ex.Message;
                 runspace?.Dispose();
             }
             return MailBoxList;
@@ -631,16 +624,16 @@ namespace TorbeTo
 
         private void AddEmailLocally(string emailadd)
         {
-            bool flag = false;
+            bool alreadyListed = false;
             foreach (string mailBox in MailBoxList)
             {
                 if (mailBox == emailadd)
                 {
-                    flag = true;
+                    alreadyListed = true;
                     break;
                 }
             }
-            if (!flag)
+            if (!alreadyListed)
             {
                 MailBoxList.Add(emailadd);
             }
@@ -741,12 +734,12 @@ namespace TorbeTo
                     usertype = StringLiterals.Get(7810);
                     if (username.Contains('\\'))
                     {
-                        string[] array = username.Split('\\');
-                        string text = array[0];
-                        string text2 = array[1];
-                        text = text.Trim();
-                        text2 = text2.Trim();
-                        MailBoxList.Add(text2);
+                        string[] userParts = username.Split('\\');
+                        string domainPart = userParts[0];
+                        string userPart = userParts[1];
+                        domainPart = domainPart.Trim();
+                        userPart = userPart.Trim();
+                        MailBoxList.Add(userPart);
                     }
                     else
                     {
@@ -1300,27 +1293,27 @@ namespace TorbeTo
                         connecting_thread = true;
                         try
                         {
-                            string text = "";
-                            text = text + StringLiterals.Get(6636) + authResult.Account.Username + Environment.NewLine;
-                            text = text + StringLiterals.Get(6674) + Convert.ToBase64String(ProtectedData.Protect(Encoding.UTF8.GetBytes(modernpassword), null, DataProtectionScope.CurrentUser)) + Environment.NewLine;
-                            text = text + StringLiterals.Get(6754) + ClientID + Environment.NewLine;
-                            text = text + StringLiterals.Get(6798) + TenantID + Environment.NewLine;
-                            File.WriteAllText(settingsfile, text);
+                            string settingsText = "";
+                            settingsText = settingsText + StringLiterals.Get(6636) + authResult.Account.Username + Environment.NewLine;
+                            settingsText = settingsText + StringLiterals.Get(6674) + Convert.ToBase64String(ProtectedData.Protect(Encoding.UTF8.GetBytes(modernpassword), null, DataProtectionScope.CurrentUser)) + Environment.NewLine;
+                            settingsText = settingsText + StringLiterals.Get(6754) + ClientID + Environment.NewLine;
+                            settingsText = settingsText + StringLiterals.Get(6798) + TenantID + Environment.NewLine;
+                            File.WriteAllText(settingsfile, settingsText);
                         }
                         catch
                         {
                         }
                     }
-                    catch (Exception ex2)
+                    catch (Exception ex)
                     {
-                        errormessage = ex2.Message;
-                        System.Windows.Forms.MessageBox.Show(ex2.Message, StringLiterals.Get(2722), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
+                        errormessage = ex.Message;
+                        System.Windows.Forms.MessageBox.Show(ex.Message, StringLiterals.Get(2722), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
                         connecting_thread = false;
                     }
                 }
-                catch (MsalException ex3)
+                catch (MsalException ex)
                 {
-                    System.Windows.Forms.MessageBox.Show(StringLiterals.Get(89980) + ex3.Message, StringLiterals.Get(2722), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
+                    System.Windows.Forms.MessageBox.Show(StringLiterals.Get(89980) + ex.Message, StringLiterals.Get(2722), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
                     connecting_thread = false;
                 }
             }
@@ -1342,31 +1335,31 @@ namespace TorbeTo
                         connecting_thread = true;
                         try
                         {
-                            string text = "";
-                            text = text + StringLiterals.Get(6636) + authResult.Account.Username + Environment.NewLine;
-                            text = text + StringLiterals.Get(6674) + Convert.ToBase64String(ProtectedData.Protect(Encoding.UTF8.GetBytes(modernpassword), null, DataProtectionScope.CurrentUser)) + Environment.NewLine;
-                            text = text + StringLiterals.Get(6754) + ClientID + Environment.NewLine;
-                            text = text + StringLiterals.Get(6798) + TenantID + Environment.NewLine;
-                            File.WriteAllText(settingsfile, text);
+                            string settingsText = "";
+                            settingsText = settingsText + StringLiterals.Get(6636) + authResult.Account.Username + Environment.NewLine;
+                            settingsText = settingsText + StringLiterals.Get(6674) + Convert.ToBase64String(ProtectedData.Protect(Encoding.UTF8.GetBytes(modernpassword), null, DataProtectionScope.CurrentUser)) + Environment.NewLine;
+                            settingsText = settingsText + StringLiterals.Get(6754) + ClientID + Environment.NewLine;
+                            settingsText = settingsText + StringLiterals.Get(6798) + TenantID + Environment.NewLine;
+                            File.WriteAllText(settingsfile, settingsText);
                         }
                         catch
                         {
                         }
                     }
-                    catch (Exception ex5)
+                    catch (Exception ex)
                     {
-                        errormessage = ex5.Message;
-                        System.Windows.Forms.MessageBox.Show(ex5.Message, StringLiterals.Get(2722), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
+                        errormessage = ex.Message;
+                        System.Windows.Forms.MessageBox.Show(ex.Message, StringLiterals.Get(2722), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
                         connecting_thread = false;
                     }
                 }
-                catch (MsalException ex6)
+                catch (MsalException ex)
                 {
-                    System.Windows.Forms.MessageBox.Show(StringLiterals.Get(89980) + ex6.Message, StringLiterals.Get(2722), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
+                    System.Windows.Forms.MessageBox.Show(StringLiterals.Get(89980) + ex.Message, StringLiterals.Get(2722), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
                     connecting_thread = false;
                     if (metroProgressBar1.InvokeRequired)
                     {
-                        metroProgressBar1.Invoke(new System.Windows.Forms.MethodInvoker(this.completedthread15));
+                        metroProgressBar1.Invoke(new System.Windows.Forms.MethodInvoker(this.RetryWithInteractiveSignIn));
                     }
                     else
                     {
@@ -1379,7 +1372,7 @@ namespace TorbeTo
             {
                 if (metroProgressBar1.InvokeRequired)
                 {
-                    metroProgressBar1.Invoke(new System.Windows.Forms.MethodInvoker(this.completedthread16));
+                    metroProgressBar1.Invoke(new System.Windows.Forms.MethodInvoker(this.CompleteModernSignIn));
                     return;
                 }
                 metroLabel1.Text = StringLiterals.Get(7736);
@@ -1405,7 +1398,7 @@ namespace TorbeTo
             {
                 if (metroProgressBar1.InvokeRequired)
                 {
-                    metroProgressBar1.Invoke(new System.Windows.Forms.MethodInvoker(this.completedthread17));
+                    metroProgressBar1.Invoke(new System.Windows.Forms.MethodInvoker(this.ShowSignInError));
                 }
                 else
                 {
@@ -1415,13 +1408,13 @@ namespace TorbeTo
             }
         }
 
-        private void completedthread15()
+        private void RetryWithInteractiveSignIn()
         {
             metroCheckBox5.Checked = true;
             Connect();
         }
 
-        private void completedthread16()
+        private void CompleteModernSignIn()
         {
             metroLabel1.Text = StringLiterals.Get(7736);
             MailBoxList = GetMailBoxList(true);
@@ -1443,7 +1436,7 @@ namespace TorbeTo
             Close();
         }
 
-        private void completedthread17()
+        private void ShowSignInError()
         {
             label16.Text = errormessage;
             progressBar1.Style = ProgressBarStyle.Blocks;
