@@ -12,24 +12,12 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.InteropServices;
-using System.Runtime.Remoting.Contexts;
 using System.Threading;
 using System.Windows.Forms;
 
 namespace TorbeTo.projects.NSFConverter
 {
     using Aspose.Email.Mapi;
-    using Microsoft.Exchange.WebServices.Data;
-    using System;
-    using System.Collections.Generic;
-    using System.ComponentModel;
-    using System.Drawing;
-    using System.IO;
-    using System.Linq;
-    using System.Runtime.InteropServices;
-    using System.Runtime.Remoting.Contexts;
-    using System.Threading;
-    using System.Windows.Forms;
     using ixrenix_comman_api;
 
     public partial class MigrateToOffice365 : Form
