@@ -7,12 +7,12 @@ using Microsoft.Exchange.WebServices.Data;
 namespace ixrenix_comman_api
 {
     /// <summary>
-    /// Pairs one Notes file (CurrentPSTFile) with a mailbox from MailBoxList. OK writes the choice to
+    /// Pairs one Notes file (CurrentNSFFile) with a mailbox from MailBoxList. OK writes the choice to
     /// OutlookMappingText and sets changeAction; Cancel leaves both as they were.
     /// </summary>
     public class EWS_Mapping : Form
     {
-        public string CurrentPSTFile { get; set; }
+        public string CurrentNSFFile { get; set; }
         public string OutlookMappingText { get; set; }
         public List<string> MailBoxList { get; set; }
         public ExchangeService exservices { get; set; }
@@ -65,7 +65,7 @@ namespace ixrenix_comman_api
         private void EWS_Mapping_Load(object sender, EventArgs e)
         {
             changeAction = false;
-            labelFile.Text = "File : " + CurrentPSTFile;
+            labelFile.Text = "File : " + CurrentNSFFile;
             comboMailbox.Items.Clear();
             if (MailBoxList != null)
             {

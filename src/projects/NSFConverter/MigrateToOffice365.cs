@@ -242,7 +242,7 @@ namespace TorbeTo.projects.NSFConverter
 
                         szFrmMapping = new EWS_Mapping();
                         szFrmMapping.Owner = this;
-                        szFrmMapping.CurrentPSTFile = src;
+                        szFrmMapping.CurrentNSFFile = src;
                         szFrmMapping.OutlookMappingText = dst;
                         szFrmMapping.MailBoxList = MailBoxList;
                         szFrmMapping.exservices = exservices;
@@ -254,7 +254,7 @@ namespace TorbeTo.projects.NSFConverter
                             {
                                 if (szFrmMapping.changeAction)
                                 {
-                                    ChangeMappingField(szFrmMapping.CurrentPSTFile, szFrmMapping.OutlookMappingText);
+                                    ChangeMappingField(szFrmMapping.CurrentNSFFile, szFrmMapping.OutlookMappingText);
                                 }
                             }
                             szFrmMapping = null;
